@@ -1,0 +1,13 @@
+using Prism.Regions;
+
+using BravoLia.Modules.Commons.Models;
+
+namespace BravoLia.Modules.AutoVitals.Models
+{
+    class AutoVitalsNavigationItem : SocialMediaNavigationItem
+    {
+        public AutoVitalsNavigationItem(IRegionManager rm) : base(rm, "AutoVitals", "AutoVitalsSyncPage")
+        {
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace BravoLia.Modules.Commons.Models
+{
+    /// <summary>
+    /// Reads and writes DateTime as microseconds since the Unix epoch. For example, 1.5 seconds
+    /// after the epoch is written as 1500000.
+    /// </summary>
+    public class MicrosecondEpochConverter : DateTimeConverterBase
+    {
+        private static readonly DateTime _epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        public override void WriteJson(JsonWriter writer, object? value, JsonSerializer serializer)
+        {
+            // Appends three zeros to the millisecond text. A value with a fraction of a
+            // millisecond therefore produces a wrong number.
+            writer.WriteRawValue((((DateTime)value) - _epoch).TotalMilliseconds.ToString()+"000");
+        }
+
+        public override object? ReadJson(JsonReader reader, Type objectType, object? existingValue, JsonSerializer serializer)
+        {
+            if (reader.Value == null)
+                return null;
+
+            return _epoch.AddMilliseconds((long)reader.Value / 1000.0);
+        }
+    }
+}

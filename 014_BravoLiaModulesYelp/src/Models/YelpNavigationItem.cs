@@ -1,0 +1,11 @@
+using Prism.Regions;
+using BravoLia.Modules.Commons.Models;
+
+namespace BravoLia.Modules.Yelp.Models;
+
+internal class YelpNavigationItem : SocialMediaNavigationItem
+{
+	public YelpNavigationItem(IRegionManager rm) : base(rm, "Yelp", "YelpSyncPage")
+	{
+	}
+}
