@@ -1,4 +1,4 @@
-using Prism.Regions;
+using Prism.Navigation.Regions;
 
 using BravoLia.Modules.Commons.Models;
 

@@ -5,7 +5,7 @@ using Microsoft.Extensions.Configuration;
 
 using Newtonsoft.Json;
 
-using Prism.Regions;
+using Prism.Navigation.Regions;
 
 using System.Threading;
 using System.Dynamic;

@@ -13,9 +13,8 @@ namespace BravoLia.Modules.Commons.Models
 
         public override void WriteJson(JsonWriter writer, object? value, JsonSerializer serializer)
         {
-            // Appends three zeros to the millisecond text. A value with a fraction of a
-            // millisecond therefore produces a wrong number.
-            writer.WriteRawValue((((DateTime)value) - _epoch).TotalMilliseconds.ToString()+"000");
+            // Ticks are tenths of a microsecond.
+            writer.WriteRawValue(((((DateTime)value) - _epoch).Ticks / 10).ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public override object? ReadJson(JsonReader reader, Type objectType, object? existingValue, JsonSerializer serializer)
@@ -23,7 +22,7 @@ namespace BravoLia.Modules.Commons.Models
             if (reader.Value == null)
                 return null;
 
-            return _epoch.AddMilliseconds((long)reader.Value / 1000.0);
+            return _epoch.AddTicks((long)reader.Value * 10);
         }
     }
 }

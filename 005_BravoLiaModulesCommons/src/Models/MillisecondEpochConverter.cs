@@ -15,7 +15,7 @@ namespace BravoLia.Modules.Commons.Models
         {
             // TotalMilliseconds is a double, so sub-millisecond times are written with a decimal
             // point.
-            writer.WriteRawValue((((DateTime)value) - _epoch).TotalMilliseconds.ToString());
+            writer.WriteRawValue((((DateTime)value) - _epoch).TotalMilliseconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public override object? ReadJson(JsonReader reader, Type objectType, object? existingValue, JsonSerializer serializer)
@@ -23,7 +23,7 @@ namespace BravoLia.Modules.Commons.Models
             if (reader.Value == null)
                 return null;
 
-            return _epoch.AddMilliseconds((long)reader.Value);
+            return _epoch.AddMilliseconds(Convert.ToDouble(reader.Value, System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 }

@@ -19,7 +19,7 @@ public static class DateTimeUtils
         return (value.Value - _epoch).TotalMilliseconds;
     }
 
-    public static DateTime? FromMillisTimestamp(double? timestamp)
+    public static DateTime? FromMillisTimestamp(this double? timestamp)
     {
         if (timestamp == null) return null;
 

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using RestSharp;
 using RestSharp.Authenticators;
+using RestSharp.Interceptors;
 using RestSharp.Serializers.NewtonsoftJson;
 using System.Net;
 
@@ -13,12 +14,27 @@ public static class RestClientUtils
     /// Every proxied client in this class uses the same proxy host, port and credentials. Responses
     /// are only accepted as JSON.
     /// </summary>
-    public static RestClient CreateRestClient(string url, bool useProxy, bool followRedirect = true)
+    public static RestClient CreateRestClient(string url, bool useProxy = false, bool followRedirects = true, bool validateCertificates = true, bool includeRestSharpCookieHandler = false, bool useHttp2 = false)
     {
         RestClientOptions options = new RestClientOptions(url)
         {
-            FollowRedirects = followRedirect,
+            FollowRedirects = followRedirects,
         };
+
+        if (!validateCertificates)
+        {
+            options.RemoteCertificateValidationCallback = (_, _, _, _) => true;
+        }
+
+        if (includeRestSharpCookieHandler)
+        {
+            options.CookieContainer = new CookieContainer();
+        }
+
+        if (useHttp2)
+        {
+            options.Interceptors.Add(new Http2Interceptor());
+        }
 
         if (useProxy)
         {
@@ -26,7 +42,7 @@ public static class RestClientUtils
             options.Proxy = new WebProxy("http://us-dc.proxymesh.com:31280", true) { Credentials = new NetworkCredential("<proxy-username>", "<proxy-password>") };
         }
         RestClient client = new RestClient(options, configureSerialization: s => s.UseNewtonsoftJson());
-        client.AcceptedContentTypes = new[] { ContentType.Json };
+        client.AcceptedContentTypes = new string[] { ContentType.Json };
         return client;
     }
 
@@ -44,7 +60,7 @@ public static class RestClientUtils
             options.Proxy = new WebProxy("http://us-dc.proxymesh.com:31280", true) { Credentials = new NetworkCredential("<proxy-username>", "<proxy-password>") };
         }
         RestClient client = new RestClient(options, configureSerialization: s => s.UseNewtonsoftJson());
-        client.AcceptedContentTypes = new[] { ContentType.Json };
+        client.AcceptedContentTypes = new string[] { ContentType.Json };
         return client;
     }
 
@@ -54,7 +70,7 @@ public static class RestClientUtils
         {
             Authenticator = authenticator
         }, configureSerialization: s => s.UseNewtonsoftJson());
-        client.AcceptedContentTypes = new[] { ContentType.Json };
+        client.AcceptedContentTypes = new string[] { ContentType.Json };
         return client;
     }
 
@@ -69,7 +85,7 @@ public static class RestClientUtils
         {
             ContractResolver = new CamelCasePropertyNamesContractResolver()
         }));
-        client.AcceptedContentTypes = new[] { ContentType.Json };
+        client.AcceptedContentTypes = new string[] { ContentType.Json };
         return client;
     }
 
@@ -82,7 +98,7 @@ public static class RestClientUtils
         {
             ContractResolver = new CamelCasePropertyNamesContractResolver()
         }));
-        client.AcceptedContentTypes = new[] { ContentType.Json };
+        client.AcceptedContentTypes = new string[] { ContentType.Json };
         return client;
     }
 
@@ -103,5 +119,17 @@ public static class RestClientUtils
         }
         // No serializer or accepted types are set, unlike the other clients.
         return new RestClient(options);
+    }
+
+    /// <summary>
+    /// Sends each request as HTTP/2.
+    /// </summary>
+    private sealed class Http2Interceptor : Interceptor
+    {
+        public override ValueTask BeforeHttpRequest(HttpRequestMessage requestMessage, CancellationToken cancellationToken)
+        {
+            requestMessage.Version = HttpVersion.Version20;
+            return ValueTask.CompletedTask;
+        }
     }
 }

@@ -1,4 +1,4 @@
-using Prism.Regions;
+using Prism.Navigation.Regions;
 using Commons = BravoLia.Modules.Commons.Models;
 
 namespace BravoLia.Modules.Google.Models

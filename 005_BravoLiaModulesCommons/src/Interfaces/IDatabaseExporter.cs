@@ -1,0 +1,6 @@
+namespace BravoLia.Modules.Commons.Interfaces;
+
+public interface IDatabaseExporter<T>
+{
+    Task ExportDataAsync(IReadOnlyCollection<T> items, CancellationToken ct);
+}

@@ -1,0 +1,6 @@
+namespace BravoLia.Modules.Commons.Interfaces;
+
+public interface IHasBigID
+{
+    string BigID { get; }
+}
