@@ -1,0 +1,1 @@
+-- AutoRepairSMSTransferInfo: the ShopBoss rows.

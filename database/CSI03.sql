@@ -1,0 +1,1 @@
+-- CSI03: the scraped reviews.
