@@ -17,10 +17,10 @@ internal partial class ServiceClient
 
     private RestClient Client { get; }
 
-    public ServiceClient(CredentialsModel item)
+    public ServiceClient(CredentialsModel item, string? baseUrl = null)
     {
         _item = item;
-        Client = RestClientUtils.CreateRestClient("https://www.shopbosspro.com", false, true);
+        Client = RestClientUtils.CreateRestClient(baseUrl ?? "https://www.shopbosspro.com", false, true);
     }
 
     /// <summary>

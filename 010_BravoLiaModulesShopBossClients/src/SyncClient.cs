@@ -23,10 +23,10 @@ namespace BravoLia.Modules.ShopBoss.Clients
         private readonly string _appName = "ShopBoss";
         private readonly int _chunkSize = 100;
 
-        public SyncClient(DatabaseClient database, CredentialsModel account)
+        public SyncClient(DatabaseClient database, CredentialsModel account, string? baseUrl = null)
         {
             _database = database;
-            _service = new ServiceClient(account);
+            _service = new ServiceClient(account, baseUrl);
             _queryParameter = new BigIdObject(account.BigID);
         }
 
