@@ -78,6 +78,6 @@ internal static partial class Routes
             new XElement("vehstate", o.Vehicle.State), new XElement("vin", o.Vehicle.Vin), new XElement("vehengine", o.Vehicle.Engine)),
         new XElement("parts", o.Parts.Select(p => new XElement("part",
             new XElement("partnumber", p.Number), new XElement("partdesc", p.Desc), new XElement("quantity", p.Quantity)))),
-        new XElement("labors", o.Labors.Select(l => new XElement("laborline", new XElement("labor", l)))),
-        new XElement("sublets", o.Sublets.Select(s => new XElement("sublet", new XElement("subletdesc", s)))));
+        new XElement("labors", o.Labors.Select(l => new XElement("labor", l))),
+        new XElement("sublets", o.Sublets.Select(s => new XElement("sublet", s))));
 }

@@ -73,7 +73,7 @@ internal static class RepairorderExtensions
             BigID = bigID,
             ShopID = x.ShopID,
             ROID = x.ROID,
-            Labor = l.Labor
+            Labor = l
         }).ToList();
 
     public static IReadOnlyCollection<SubletExportModel> ToSublets(this IEnumerable<Repairorder> page, string bigID) =>
@@ -82,6 +82,6 @@ internal static class RepairorderExtensions
             BigID = bigID,
             ShopID = x.ShopID,
             ROID = x.ROID,
-            SubletDesc = s.SubletDesc
+            SubletDesc = s
         }).ToList();
 }
