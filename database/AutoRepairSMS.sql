@@ -19,3 +19,172 @@ CREATE TABLE LastUpdateOnlineSms (
     LastUpdatedOn datetime2 NULL
 )
 GO
+-- Shopware
+CREATE TABLE Shopware_Customers (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    ShopId nvarchar(255) NULL,
+    First_Name nvarchar(255) NULL,
+    Last_Name nvarchar(255) NULL,
+    Email nvarchar(255) NULL,
+    Phone nvarchar(255) NULL,
+    Address nvarchar(255) NULL,
+    City nvarchar(255) NULL,
+    State nvarchar(255) NULL,
+    Zip nvarchar(255) NULL,
+    Marketing_Ok bit NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_RepairOrders (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    Number int NULL,
+    Shop_Id int NULL,
+    Customer_Id int NULL,
+    Vehicle_Id int NULL,
+    Advisor_Id int NULL,
+    Technician_Id int NULL,
+    Status_Id int NULL,
+    State nvarchar(255) NULL,
+    Customer_Source nvarchar(255) NULL,
+    Preferred_Contact_Type nvarchar(255) NULL,
+    Odometer int NULL,
+    Taxable bit NULL,
+    Labor_Tax_Rate decimal(18,4) NULL,
+    Part_Tax_Rate decimal(18,4) NULL,
+    Hazmat_Tax_Rate decimal(18,4) NULL,
+    Sublet_Tax_Rate decimal(18,4) NULL,
+    Labor_Discount_Cents int NULL,
+    Labor_Discount_Percentage decimal(18,4) NULL,
+    Part_Discount_Cents int NULL,
+    Part_Discount_Percentage decimal(18,4) NULL,
+    Supply_Fee_Cents int NULL,
+    Integrator_Tags nvarchar(max) NULL,
+    Started_At nvarchar(255) NULL,
+    Due_In_At nvarchar(255) NULL,
+    Due_Out_At nvarchar(255) NULL,
+    Closed_At nvarchar(255) NULL,
+    Picked_Up_At nvarchar(255) NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_Services (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    ServicInvoiceUniqueID int NOT NULL,
+    Title nvarchar(255) NULL,
+    Comment nvarchar(max) NULL,
+    Canned_Job_Id int NULL,
+    Category_Id int NULL,
+    Completed bit NULL,
+    Completed_At nvarchar(255) NULL,
+    Last_Completed_At nvarchar(255) NULL,
+    Labor_Rate_Cents int NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_ServiceHazmats (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    ServiceID int NOT NULL,
+    Name nvarchar(255) NULL,
+    Quantity decimal(18,4) NULL,
+    Fee_Cents int NULL,
+    Taxable bit NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_ServiceInspections (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    ServiceID int NOT NULL,
+    Name nvarchar(255) NULL,
+    Detail nvarchar(max) NULL,
+    State nvarchar(255) NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_ServiceLabors (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    ServiceID int NOT NULL,
+    Name nvarchar(255) NULL,
+    Hours decimal(18,4) NULL,
+    Technician_Id int NULL,
+    Taxable bit NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_ServiceSublets (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    ServiceID int NOT NULL,
+    Name nvarchar(255) NULL,
+    Description nvarchar(max) NULL,
+    Provider nvarchar(255) NULL,
+    Vendor_Id int NULL,
+    Invoice_Number nvarchar(255) NULL,
+    Invoice_Date nvarchar(255) NULL,
+    Cost_Cents int NULL,
+    Price_Cents int NULL,
+    Taxable bit NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_PastRecommendations (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    Vehicle_Id int NULL,
+    Description nvarchar(max) NULL,
+    Approved bit NULL,
+    Approval_Type nvarchar(255) NULL,
+    Approval_At nvarchar(255) NULL,
+    Approver_Id int NULL,
+    Done bit NULL,
+    Imported bit NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_Payments (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    InvoiceUniqueID int NULL,
+    Payment_Type nvarchar(255) NULL,
+    Amount_Cents int NULL,
+    Notes nvarchar(max) NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO
+CREATE TABLE Shopware_Vehicles (
+    RowId int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    Id int NOT NULL,
+    CustomerId int NULL,
+    Vin nvarchar(255) NULL,
+    Year int NULL,
+    Make nvarchar(255) NULL,
+    Model nvarchar(255) NULL,
+    Engine nvarchar(255) NULL,
+    Created_At nvarchar(255) NULL,
+    Updated_At nvarchar(255) NULL
+)
+GO

@@ -1,0 +1,92 @@
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using BravoLia.Modules.Shopware.Models;
+using BravoLia.Modules.Shopware.ViewModels;
+using BravoLia.Stubs.Services;
+using Dapper;
+
+namespace BravoLia.Tests;
+
+public class ShopwareTests
+{
+    private static JsonObject J(object value) => JsonSerializer.SerializeToNode(value)!.AsObject();
+
+    private static object Ro(int id, int vehicleId, string updatedAt) => new
+    {
+        id, number = 1000 + id, shop_id = 7, customer_id = 1, vehicle_id = vehicleId, state = "open", labor_tax_rate = 8.25,
+        integrator_tags = new[] { new { id = 3 }, new { id = 4 } }, created_at = "2024-01-01T00:00:00Z", updated_at = updatedAt,
+        services = new[]
+        {
+            new
+            {
+                id = id * 10, title = "Brakes", completed = true,
+                hazmats = new[] { new { id = id * 100, name = "Oil", quantity = 1.5, fee_cents = 300 } },
+                inspections = new[] { new { id = id * 100 + 1, name = "Tires", detail = "ok", state = "green" } },
+                labors = new[] { new { id = id * 100 + 2, name = "Pads", hours = 1.25, technician_id = 9 } },
+                sublets = new[] { new { id = id * 100 + 3, name = "Tow", cost_cents = 5000, price_cents = 7000 } },
+            },
+        },
+    };
+
+    private static ShopwareShop Shop() => new()
+    {
+        TenantId = "t1", ShopId = "s1", PartnerId = "partner", Secret = "secret", PageSize = 2,
+        Lists = new()
+        {
+            ["customers"] = [.. Enumerable.Range(1, 3).Select(i => J(new { id = i, first_name = $"First{i}", last_name = "Last", updated_at = "2024-01-02T00:00:00Z" }))],
+            ["repair_orders"] = [J(Ro(1, 10, "2024-01-02T00:00:00Z")), J(Ro(2, 10, "2024-01-02T00:00:00Z")), J(Ro(3, 11, "2024-01-02T00:00:00Z"))],
+            ["past_recommendations"] = [J(new { id = 5, vehicle_id = 10, description = "Wipers", approved = false, updated_at = "2024-01-02T00:00:00Z" })],
+            ["payments"] = [J(new { id = 6, repair_order_id = 1, payment_type = "card", amount_cents = 12345, updated_at = "2024-01-02T00:00:00Z" })],
+            ["vehicles"] =
+            [
+                J(new { id = 10, customer_ids = new[] { 1, 2 }, vin = "VIN10", year = 2019, make = "Ford", updated_at = "2024-01-02T00:00:00Z" }),
+                J(new { id = 11, customer_ids = Array.Empty<int>(), vin = "VIN11", updated_at = "2024-01-02T00:00:00Z" }),
+            ],
+        },
+    };
+
+    private static readonly string[] Tables =
+    [
+        "Customers", "RepairOrders", "Services", "ServiceHazmats", "ServiceInspections", "ServiceLabors", "ServiceSublets",
+        "PastRecommendations", "Payments", "Vehicles",
+    ];
+
+    [Fact]
+    public async Task Sync_ExportsEveryListOverPages_WithItsOwnCheckpoint_AndNothingTwice()
+    {
+        StandIns.ClearCache("Shopware");
+        await using var s = await StandIns.StartAsync(new ServiceData { ShopwareShops = [Shop()] });
+        using var db = s.Open("AutoRepairSMS");
+        await db.ExecuteAsync(
+            "INSERT INTO OnlineSmsCredentials (ApplicationName, BigID, URL, Other1, Other2, Username, Password) VALUES ('Shopware', @BigID, @URL, 't1', 's1', 'partner', 'secret')",
+            new { BigID = "100", URL = s.Url });
+
+        var vm = new ShopwareSyncPageViewModel(s.Configuration);
+        await vm.LoadAsync(default);
+        vm.Items.Single().IsSelected = true;
+        await vm.SyncAsync(default);
+
+        async Task<int[]> CountsAsync() => [.. await Task.WhenAll(Tables.Select(t => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM Shopware_{t} WHERE BigID='100'")))];
+        Assert.Equal([3, 3, 3, 3, 3, 3, 3, 1, 1, 3], await CountsAsync());
+        Assert.Equal("3,4", await db.ExecuteScalarAsync<string>("SELECT Integrator_Tags FROM Shopware_RepairOrders WHERE Id=1"));
+        Assert.Equal([1, 2, null], (await db.QueryAsync<int?>("SELECT CustomerId FROM Shopware_Vehicles ORDER BY Id, CustomerId DESC")).OrderBy(x => x ?? 99).Select(x => x));
+        Assert.Equal(["customers", "payments", "recommendations", "ro", "vehicles"],
+            await db.QueryAsync<string>("SELECT TableName FROM LastUpdateOnlineSms WHERE AppName='Shopware' AND BigID='100' ORDER BY TableName"));
+
+        s.Data.ShopwareShops[0].Lists["repair_orders"][0] = J(Ro(1, 10, DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-ddTHH:mm:ssZ")));
+        await vm.SyncAsync(default);
+        Assert.Equal([3, 3, 3, 3, 3, 3, 3, 1, 1, 3], await CountsAsync());
+    }
+
+    [Fact]
+    public void RepairOrderUpdateComparer_MatchesTheSameOrderWithAChangedUpdatedAt()
+    {
+        var comparer = new RepairOrderUpdateComparer();
+        var order = new RepairOrderExportModel { Id = 1, Updated_At = "2024-01-02T00:00:00Z" };
+
+        Assert.True(comparer.Equals(order, new RepairOrderExportModel { Id = 1, Updated_At = "2024-01-03T00:00:00Z" }));
+        Assert.False(comparer.Equals(order, new RepairOrderExportModel { Id = 1, Updated_At = "2024-01-02T00:00:00Z" }));
+        Assert.False(comparer.Equals(order, new RepairOrderExportModel { Id = 2, Updated_At = "2024-01-03T00:00:00Z" }));
+        Assert.False(comparer.Equals(order, new RepairOrderExportModel { Id = 1, Updated_At = "soon" }));
+    }
+}
