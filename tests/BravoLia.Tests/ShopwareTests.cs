@@ -69,7 +69,7 @@ public class ShopwareTests
         async Task<int[]> CountsAsync() => [.. await Task.WhenAll(Tables.Select(t => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM Shopware_{t} WHERE BigID='100'")))];
         Assert.Equal([3, 3, 3, 3, 3, 3, 3, 1, 1, 3], await CountsAsync());
         Assert.Equal("3,4", await db.ExecuteScalarAsync<string>("SELECT Integrator_Tags FROM Shopware_RepairOrders WHERE Id=1"));
-        Assert.Equal([1, 2, null], (await db.QueryAsync<int?>("SELECT CustomerId FROM Shopware_Vehicles ORDER BY Id, CustomerId DESC")).OrderBy(x => x ?? 99).Select(x => x));
+        Assert.Equal([(10, (int?)1), (10, 2), (11, null)], await db.QueryAsync<(int, int?)>("SELECT Id, CustomerId FROM Shopware_Vehicles ORDER BY Id, CustomerId"));
         Assert.Equal(["customers", "payments", "recommendations", "ro", "vehicles"],
             await db.QueryAsync<string>("SELECT TableName FROM LastUpdateOnlineSms WHERE AppName='Shopware' AND BigID='100' ORDER BY TableName"));
 
