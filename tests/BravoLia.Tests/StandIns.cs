@@ -1,0 +1,61 @@
+using BravoLia.Stubs.Services;
+using BravoLia.Stubs.SqlServer;
+using Microsoft.Data.SqlClient;
+using Microsoft.Extensions.Configuration;
+
+namespace BravoLia.Tests;
+
+/// <summary>
+/// Starts the SQL Server and remote-services stand-ins on free ports, with fresh databases, and
+/// the configuration the view models read.
+/// </summary>
+public sealed class StandIns : IAsyncDisposable
+{
+    private static readonly string[] Catalogs = ["V2Reports", "CSI03", "AutoRepairSMS", "AutoRepairSMSTransferInfo"];
+    private readonly string _dataDir;
+    private readonly SqlServerStub _sql;
+    private readonly ServicesHost _services;
+
+    private StandIns(string dataDir, SqlServerStub sql, ServicesHost services, IDictionary<string, string?>? settings)
+    {
+        _dataDir = dataDir;
+        _sql = sql;
+        _services = services;
+        var values = Catalogs.ToDictionary(c => $"ConnectionStrings:{c}", c => (string?)sql.ConnectionString(c));
+        values["Seq:ServerUrl"] = services.Url;
+        foreach (var setting in settings ?? new Dictionary<string, string?>())
+            values[setting.Key] = setting.Value;
+        Configuration = new ConfigurationBuilder().AddInMemoryCollection(values).Build();
+    }
+
+    public IConfiguration Configuration { get; }
+    public string Url => _services.Url;
+    public ServiceData Data => _services.Data;
+
+    public static async Task<StandIns> StartAsync(ServiceData? data = null, IDictionary<string, string?>? settings = null)
+    {
+        var dataDir = Path.Combine(Path.GetTempPath(), "bravolia-tests", Guid.NewGuid().ToString("N"));
+        var sql = new SqlServerStub(dataDir);
+        sql.Start();
+        var services = await ServicesHost.StartAsync(data ?? new ServiceData());
+        return new StandIns(dataDir, sql, services, settings);
+    }
+
+    public SqlConnection Open(string catalog) => new(Configuration.GetConnectionString(catalog));
+
+    /// <summary>Deletes the module's cache folder, as the program keeps it between runs.</summary>
+    public static void ClearCache(string appName)
+    {
+        var dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "AlriVan", appName);
+        if (Directory.Exists(dir))
+            Directory.Delete(dir, true);
+    }
+
+    public async ValueTask DisposeAsync()
+    {
+        await _services.DisposeAsync();
+        SqlConnection.ClearAllPools();
+        _sql.Dispose();
+        try { Directory.Delete(_dataDir, true); } catch (IOException) { }
+    }
+}
