@@ -66,8 +66,8 @@ public class ShopwareTests
         vm.Items.Single().IsSelected = true;
         await vm.SyncAsync(default);
 
-        async Task<int[]> CountsAsync() => [.. await Task.WhenAll(Tables.Select(t => db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM Shopware_{t} WHERE BigID='100'")))];
-        Assert.Equal([3, 3, 3, 3, 3, 3, 3, 1, 1, 3], await CountsAsync());
+        async Task<int[]> CountsAsync() => [.. await db.QueryAsync<int>(string.Join(" UNION ALL ", Tables.Select(t => $"SELECT COUNT(*) FROM Shopware_{t} WHERE BigID='100'")))];
+        Assert.Equal(new[] { 3, 3, 3, 3, 3, 3, 3, 1, 1, 3 }, await CountsAsync());
         Assert.Equal("3,4", await db.ExecuteScalarAsync<string>("SELECT Integrator_Tags FROM Shopware_RepairOrders WHERE Id=1"));
         Assert.Equal([(10, (int?)1), (10, 2), (11, null)], await db.QueryAsync<(int, int?)>("SELECT Id, CustomerId FROM Shopware_Vehicles ORDER BY Id, CustomerId"));
         Assert.Equal(["customers", "payments", "recommendations", "ro", "vehicles"],
@@ -75,7 +75,7 @@ public class ShopwareTests
 
         s.Data.ShopwareShops[0].Lists["repair_orders"][0] = J(Ro(1, 10, DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-ddTHH:mm:ssZ")));
         await vm.SyncAsync(default);
-        Assert.Equal([3, 3, 3, 3, 3, 3, 3, 1, 1, 3], await CountsAsync());
+        Assert.Equal(new[] { 3, 3, 3, 3, 3, 3, 3, 1, 1, 3 }, await CountsAsync());
     }
 
     [Fact]
