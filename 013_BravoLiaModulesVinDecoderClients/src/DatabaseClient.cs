@@ -14,6 +14,7 @@ namespace BravoLia.Modules.VinDecoder.Clients
     {
         private readonly string _username = configuration.GetSection("RSP").GetValue<string>("Username");
         private readonly string _password = configuration.GetSection("RSP").GetValue<string>("Password");
+        private readonly string _url = configuration.GetSection("RSP").GetValue("Url", ServiceClient.BASE_URL);
         private readonly string _connectionString = configuration.GetConnectionString("AutoRepairSMS");
 
         protected override DbConnection GetDbConnection()
@@ -39,7 +40,8 @@ namespace BravoLia.Modules.VinDecoder.Clients
                 BigID = "NA",
                 IsSelected = false,
                 Password = _password,
-                Username = _username
+                Username = _username,
+                Url = _url
             };
         }
 

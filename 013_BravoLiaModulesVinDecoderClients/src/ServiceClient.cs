@@ -34,9 +34,9 @@ namespace BravoLia.Modules.VinDecoder.Clients
             };
         }
 
-        private static string GetUrl(string endpoint)
+        private string GetUrl(string endpoint)
         {
-            return $"{BASE_URL}{endpoint}";
+            return $"{_account.Url}{endpoint}";
         }
 
         public async Task<bool> LoginAsync(CancellationToken ct)

@@ -1,0 +1,3 @@
+namespace BravoLia.Modules.VinDecoder.Requests;
+
+public record LoginRequest(string Username, string Password);
