@@ -1,0 +1,47 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using BravoLia.Modules.Commons.Properties;
+using BravoLia.Modules.Commons.Utils;
+using BravoLia.Modules.VinDecoder;
+using MaterialDesignExtensions.Model;
+using Microsoft.Extensions.Configuration;
+using Prism.DryIoc;
+using Prism.Ioc;
+using Prism.Modularity;
+using Serilog;
+
+namespace BravoLia;
+
+public partial class App : PrismApplication
+{
+    private readonly IConfiguration _configuration = new ConfigurationBuilder()
+        .SetBasePath(AppContext.BaseDirectory)
+        .AddJsonFile("appsettings.json")
+        .Build();
+
+    protected override void OnStartup(StartupEventArgs e)
+    {
+        Log.Logger = LogUtils.GetAlriVanConfiguration(_configuration).CreateLogger();
+        base.OnStartup(e);
+    }
+
+    protected override void RegisterTypes(IContainerRegistry containerRegistry)
+    {
+        containerRegistry.RegisterInstance<IConfiguration>(_configuration);
+        containerRegistry.RegisterInstance(new ObservableCollection<INavigationItem>());
+    }
+
+    protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
+    {
+        moduleCatalog.AddModule<VinDecoderModule>();
+    }
+
+    protected override Window CreateShell() => Container.Resolve<MainWindow>();
+
+    protected override void OnExit(ExitEventArgs e)
+    {
+        Settings.Default.Save();
+        Log.CloseAndFlush();
+        base.OnExit(e);
+    }
+}
