@@ -16,6 +16,8 @@ internal static partial class Routes
     {
         app.MapPost("/api/events/raw", async (HttpRequest request) =>
         {
+            if (request.ContentType?.StartsWith("application/vnd.serilog.clef") != true)
+                return Results.StatusCode(StatusCodes.Status415UnsupportedMediaType);
             using var reader = new StreamReader(request.Body);
             var lines = (await reader.ReadToEndAsync()).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
             var events = new List<JsonObject>();
