@@ -50,5 +50,7 @@ internal static partial class Routes
     public static void Map(WebApplication app, ServiceData data)
     {
         MapShopware(app, data);
+        MapSeq(app, data);
+        MapVinDecoder(app, data);
     }
 }
