@@ -50,5 +50,8 @@ internal static partial class Routes
     public static void Map(WebApplication app, ServiceData data)
     {
         MapShopBoss(app, data);
+        MapShopware(app, data);
+        MapSeq(app, data);
+        MapVinDecoder(app, data);
     }
 }
