@@ -51,6 +51,7 @@ internal static partial class Routes
     {
         MapShopBoss(app, data);
         MapShopware(app, data);
+        MapVastOnline(app, data);
         MapSeq(app, data);
         MapVinDecoder(app, data);
     }
