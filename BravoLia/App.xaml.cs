@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using BravoLia.Modules.Commons.Properties;
 using BravoLia.Modules.Commons.Utils;
+using BravoLia.Modules.Shopware;
 using BravoLia.Modules.VinDecoder;
 using MaterialDesignExtensions.Model;
 using Microsoft.Extensions.Configuration;
@@ -33,6 +34,7 @@ public partial class App : PrismApplication
 
     protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
     {
+        moduleCatalog.AddModule<ShopwareModule>();
         moduleCatalog.AddModule<VinDecoderModule>();
     }
 

@@ -12,6 +12,7 @@ public partial class ServiceData
 {
     public List<VinDecoderUser> VinDecoderUsers { get; set; } = new();
     public List<VinDecoderVehicle> VinDecoderVehicles { get; set; } = new();
+    public int VinDecoderLogIns { get; set; }
 }
 
 internal static partial class Routes
@@ -31,6 +32,7 @@ internal static partial class Routes
 
         g.MapPost("/login", (HttpContext context, VinDecoderUser login) =>
         {
+            data.VinDecoderLogIns++;
             if (!tokens.TryRemove(context.Request.Headers["CSRF-Token"].ToString(), out _))
                 return Results.Text("Invalid CSRF token", statusCode: StatusCodes.Status403Forbidden);
             var user = data.VinDecoderUsers.FirstOrDefault(u => u.Username == login.Username && u.Password == login.Password);

@@ -1,3 +1,5 @@
+using BravoLia.Modules.VinDecoder.Clients;
+using BravoLia.Modules.VinDecoder.Models;
 using BravoLia.Modules.VinDecoder.ViewModels;
 using BravoLia.Stubs.Services;
 using Dapper;
@@ -17,14 +19,14 @@ public class VinDecoderTests
     };
 
     /// <summary>Queues the three VINs, then syncs the decoder's one account with the given password.</summary>
-    private static async Task<StandIns> StartAndSyncAsync(string password)
+    private static async Task<StandIns> StartAndSyncAsync(string password, params string[] vins)
     {
         StandIns.ClearCache("VinDecoder");
         var s = await StandIns.StartAsync(Site(), new Dictionary<string, string?> { ["RSP:Username"] = "rsp-user", ["RSP:Password"] = password });
         s.Configuration["RSP:Url"] = $"{s.Url}/rsp";
         using (var db = s.Open("AutoRepairSMS"))
             await db.ExecuteAsync("INSERT INTO ACES_Vins (Vin, Vin10, Vin8) VALUES (@Vin, @Vin10, @Vin8)",
-                Vins.Select(v => new { Vin = v, Vin10 = v.Substring(9, 1), Vin8 = v[..8] }));
+                vins.Select(v => new { Vin = v, Vin10 = v.Substring(9, 1), Vin8 = v[..8] }));
         await SyncAsync(s);
         return s;
     }
@@ -48,11 +50,12 @@ public class VinDecoderTests
     [Fact]
     public async Task Sync_DecodesTheMissingVins_StoresFailuresUnsuccessful_AndClearsTheVinCache()
     {
-        await using var s = await StartAndSyncAsync("rsp-pass");
+        await using var s = await StartAndSyncAsync("rsp-pass", Vins);
 
         string[] expected = ["(1HGCM826, 3, 2003, Honda, Accord, EX, True)", "(5YJSA1E2, H, 2017, Tesla, Model S, 75D, True)", "(JT2BG22K, Y, 0, , , , False)"];
         Assert.Equal(expected, Results(s));
         Assert.False(Directory.Exists(CachePath));
+        Assert.Equal(1, s.Data.VinDecoderLogIns);
 
         await SyncAsync(s);
         Assert.Equal(expected, Results(s));
@@ -61,8 +64,25 @@ public class VinDecoderTests
     [Fact]
     public async Task Sync_WithCredentialsTheSiteRefuses_StoresNothing()
     {
-        await using var s = await StartAndSyncAsync("wrong");
+        await using var s = await StartAndSyncAsync("wrong", Vins);
 
         Assert.Empty(Results(s));
+    }
+
+    [Fact]
+    public async Task Sync_WithNoWaitingVins_EndsWithoutLoggingIn()
+    {
+        await using var s = await StartAndSyncAsync("rsp-pass");
+
+        Assert.Equal(0, s.Data.VinDecoderLogIns);
+    }
+
+    [Fact]
+    public async Task LogIn_WithEmptyCredentials_ReturnsFalseWithoutARequest()
+    {
+        // Nothing listens on the discard port: a request would throw.
+        var service = new ServiceClient(new CredentialsModel { Username = "", Password = "", Url = "http://127.0.0.1:9" }, false);
+
+        Assert.False(await service.LoginAsync(default));
     }
 }
