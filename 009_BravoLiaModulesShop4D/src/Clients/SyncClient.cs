@@ -88,7 +88,7 @@ internal class SyncClient(DatabaseClient database, CredentialsModel account) : I
         // resumes exactly where this one stopped instead of skipping or re-reading days.
         var now = DateTime.Today;
         // With no recorded sync, the first run reaches two years back, one month per service call.
-        foreach (var range in DateTimeUtils.GetRangeByMonth(start ?? DateTime.Today.AddYears(-2), now))
+        foreach (var range in DateTimeUtils.GetRangeByMonth(start ?? DateTime.Today.AddYears(-2), now, 1))
         {
             var orders = await _service.GetRepairOrdersAsync(range.Start, range.End, ct);
             await contactExporter.AddRangeDataAsync(orders.ToContacts(_queryParameter), ct);
