@@ -20,7 +20,6 @@ CREATE TABLE LastUpdateOnlineSms (
 )
 GO
 CREATE TABLE Protractor_Contacts (
-    Id int IDENTITY(1,1) PRIMARY KEY,
     BigID varchar(50) NOT NULL,
     ID nvarchar(100) NOT NULL,
     LastModifiedTime datetime2 NOT NULL,
@@ -36,7 +35,6 @@ CREATE TABLE Protractor_Contacts (
 )
 GO
 CREATE TABLE Protractor_Invoices (
-    Id int IDENTITY(1,1) PRIMARY KEY,
     BigID varchar(50) NOT NULL,
     ID nvarchar(100) NOT NULL,
     LastModifiedTime datetime2 NOT NULL,
@@ -52,7 +50,6 @@ CREATE TABLE Protractor_Invoices (
 )
 GO
 CREATE TABLE Protractor_ServicePackages (
-    Id int IDENTITY(1,1) PRIMARY KEY,
     BigID varchar(50) NOT NULL,
     ID nvarchar(100) NOT NULL,
     LastModifiedTime datetime2 NOT NULL,
@@ -64,7 +61,6 @@ CREATE TABLE Protractor_ServicePackages (
 )
 GO
 CREATE TABLE Protractor_ServiceItems (
-    Id int IDENTITY(1,1) PRIMARY KEY,
     BigID varchar(50) NOT NULL,
     ID nvarchar(100) NOT NULL,
     LastModifiedTime datetime2 NOT NULL,
@@ -78,7 +74,6 @@ CREATE TABLE Protractor_ServiceItems (
 )
 GO
 CREATE TABLE Protractor_Appointments (
-    Id int IDENTITY(1,1) PRIMARY KEY,
     BigID varchar(50) NOT NULL,
     ID nvarchar(100) NOT NULL,
     LastModifiedTime datetime2 NOT NULL,
