@@ -28,9 +28,12 @@ public class Shop4DTests
         var vm = new Shop4DSyncPageViewModel(s.Configuration);
         await vm.LoadAsync(default);
         foreach (var item in vm.Items) item.IsSelected = true;
+        Assert.Equal(["1", "2"], vm.Items.Select(i => i.BigID)); // the account with the wrong key goes first
         int[] Counts(string bigId) => Tables.Select(t => db.ExecuteScalar<int>($"SELECT COUNT(*) FROM Shop4D_{t} WHERE BigID='{bigId}'")).ToArray();
 
         await vm.SyncAsync(default);
+        Assert.All(data.Shop4DRanges, r => Assert.True(r.End <= r.Start.AddMonths(1)));
+        Assert.Equal((DateTime.Today.AddYears(-2), DateTime.Today), (data.Shop4DRanges[0].Start, data.Shop4DRanges[^1].End));
         // The customer of both orders, with its two contacts and its vehicle, is exported once.
         Assert.Equal([2, 1, 2, 2, 2, 1], Counts("2"));
         Assert.Equal(15m, db.QuerySingle<decimal>("SELECT DiscountLabor FROM Shop4D_RepairOrders WHERE RoNumber='1'"));
