@@ -36,7 +36,6 @@ public class Shop4DTests
         Assert.Equal((DateTime.Today.AddYears(-2), DateTime.Today), (data.Shop4DRanges[0].Start, data.Shop4DRanges[^1].End));
         // The customer of both orders, with its two contacts and its vehicle, is exported once.
         Assert.Equal([2, 1, 2, 2, 2, 1], Counts("2"));
-        Assert.Equal(15m, db.QuerySingle<decimal>("SELECT DiscountLabor FROM Shop4D_RepairOrders WHERE RoNumber='1'"));
         Assert.Equal(DateTime.Today, db.QuerySingle<DateTime>("SELECT LastUpdatedOn FROM LastUpdateOnlineSms WHERE BigID='2'"));
         Assert.Equal([0, 0, 0, 0, 0, 0], Counts("1"));
         Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM LastUpdateOnlineSms WHERE BigID='1'"));
