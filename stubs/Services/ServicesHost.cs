@@ -51,5 +51,8 @@ internal static partial class Routes
     {
         MapProtractor(app, data);
         MapShop4D(app, data);
+        MapShopware(app, data);
+        MapSeq(app, data);
+        MapVinDecoder(app, data);
     }
 }
