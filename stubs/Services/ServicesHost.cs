@@ -49,6 +49,8 @@ internal static partial class Routes
 {
     public static void Map(WebApplication app, ServiceData data)
     {
+        MapProtractor(app, data);
+        MapShop4D(app, data);
         MapShopware(app, data);
         MapSeq(app, data);
         MapVinDecoder(app, data);
