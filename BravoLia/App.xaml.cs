@@ -2,6 +2,8 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using BravoLia.Modules.Commons.Properties;
 using BravoLia.Modules.Commons.Utils;
+using BravoLia.Modules.Protractor;
+using BravoLia.Modules.Shop4D;
 using BravoLia.Modules.Shopware;
 using BravoLia.Modules.VinDecoder;
 using MaterialDesignExtensions.Model;
@@ -34,6 +36,8 @@ public partial class App : PrismApplication
 
     protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
     {
+        moduleCatalog.AddModule<ProtractorModule>();
+        moduleCatalog.AddModule<Shop4DModule>();
         moduleCatalog.AddModule<ShopwareModule>();
         moduleCatalog.AddModule<VinDecoderModule>();
     }
