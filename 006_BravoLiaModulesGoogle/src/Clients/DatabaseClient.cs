@@ -3,9 +3,9 @@ using BravoLia.Modules.Commons.Interfaces;
 using BravoLia.Modules.Commons.Models;
 using Microsoft.Extensions.Configuration;
 using System.Data.Common;
-using Commons = BravoLia.Modules.Commons.Models;
 
 namespace BravoLia.Modules.Google.Clients;
+using Commons = BravoLia.Modules.Commons.Models;
 
 internal class DatabaseClient : DatabaseClientBase<SocialMediaCredentialsModel>,
                                 IDatabaseClient<SocialMediaCredentialsModel>
@@ -61,7 +61,7 @@ internal class DatabaseClient : DatabaseClientBase<SocialMediaCredentialsModel>,
         using var connection = GetV2ReportConnection();
 
         return (await connection.QueryAsync<Commons.SocialMediaXPathDto>("Get_ScrapeURLParameters",
-                                                                         new {AppName = "Google"},
+                                                                         new {ScrapeComponent = "Google"},
                                                                          commandType: System.Data.CommandType.StoredProcedure))
                .ToDictionary(x => x.ScrapeParam,
                              x => x.ScrapeValue,

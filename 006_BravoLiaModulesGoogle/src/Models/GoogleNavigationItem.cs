@@ -1,12 +1,12 @@
 using Prism.Navigation.Regions;
-using Commons = BravoLia.Modules.Commons.Models;
 
 namespace BravoLia.Modules.Google.Models
 {
+    using Commons = BravoLia.Modules.Commons.Models;
     internal class GoogleNavigationItem : Commons.SocialMediaNavigationItem
     {
         public GoogleNavigationItem(IRegionManager rm) :
-            base(rm, appName: "Google", viewName: "GoogleSyncPage")
+            base(rm, label: "Google", page: "GoogleSyncPage")
         {
         }
     }

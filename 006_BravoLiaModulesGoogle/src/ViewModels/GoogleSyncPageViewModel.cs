@@ -21,5 +21,5 @@ public class GoogleSyncPageViewModel : SocialMediaSyncPageViewModelBase
     protected override IDatabaseClient<SocialMediaCredentialsModel> GetDatabaseClient() => _database;
 
     protected override ISyncClient GetSyncClient(SocialMediaCredentialsModel item, CancellationToken ct) =>
-        new Clients.SyncClient(_database, item, SyncSettings.GoogleUseProxy);
+        new Clients.SyncClient(_database, item, Settings.Default.GoogleUseProxy);
 }

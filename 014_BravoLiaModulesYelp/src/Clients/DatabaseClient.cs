@@ -71,7 +71,7 @@ namespace BravoLia.Modules.Yelp.Clients
         {
             using var connection = GetV2ReportConnection();
             var items = await connection.QueryAsync<SocialMediaXPathDto>("Get_ScrapeURLParameters",
-	            new { Site = "Yelp" },
+	            new { ScrapeComponent = "Yelp" },
                 commandType: CommandType.StoredProcedure);
 
             return items.ToDictionary(x => x.ScrapeParam, x => x.ScrapeValue, StringComparer.OrdinalIgnoreCase);
