@@ -74,7 +74,7 @@ WHERE row_number = 1;";
             using var connection = GetV2ReportConnection();
 
             const string rtn = @"Get_ScrapeURLParameters";
-            var list = await connection.QueryAsync<SocialMediaXPathDto>(rtn, new { CompanyName = "AutoVitals" }, commandType: CommandType.StoredProcedure);
+            var list = await connection.QueryAsync<SocialMediaXPathDto>(rtn, new { ScrapeComponent = "AutoVitals" }, commandType: CommandType.StoredProcedure);
             return list.ToDictionary(x => x.ScrapeParam, x => x.ScrapeValue, StringComparer.OrdinalIgnoreCase);
         }
 

@@ -31,7 +31,7 @@ namespace BravoLia.Modules.AutoVitals.ViewModels
 
         protected override ISyncClient GetSyncClient(SocialMediaCredentialsModel item, CancellationToken ct)
         {
-            return new SyncClient(_database, item, SyncSettings.AutoVitalsUseProxy);
+            return new SyncClient(_database, item, Settings.Default.AutoVitalsUseProxy);
         }
 
         public AutoVitalsSyncPageViewModel(IConfiguration configuration)
