@@ -16,3 +16,13 @@ CREATE TABLE AcnmSMLoginInfo (
     IsValid bit NOT NULL DEFAULT 1
 )
 GO
+CREATE TABLE ScrapeURLParameters (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    ScrapeComponent nvarchar(100) NOT NULL,
+    ScrapeParam nvarchar(100) NOT NULL,
+    ScrapeValue nvarchar(max) NULL
+)
+GO
+CREATE PROCEDURE Get_ScrapeURLParameters @ScrapeComponent nvarchar(100) AS
+SELECT ScrapeParam, ScrapeValue FROM ScrapeURLParameters WHERE ScrapeComponent = @ScrapeComponent
+GO
