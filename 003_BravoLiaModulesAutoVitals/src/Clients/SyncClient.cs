@@ -44,7 +44,9 @@ namespace BravoLia.Modules.AutoVitals.Clients
             _xpathDict ??= await _database.GetXPathAsync();
 
             ReportProgress?.Invoke($"{_account.AccountFullName}: reading reviews");
-            var response = await RestClientUtils.CreateRestClientForDownload(_useProxy).GetAsync(new RestRequest(_account.URL), ct);
+            var response = await RestClientUtils.CreateRestClientForDownload(_useProxy).ExecuteGetAsync(new RestRequest(_account.URL), ct);
+            if (!response.IsSuccessful)
+                throw new HttpRequestException($"{_account.URL} answered {response.StatusCode}", response.ErrorException);
             var document = new HtmlDocument();
             document.LoadHtml(response.Content);
 
