@@ -10,7 +10,6 @@ GO
 CREATE TABLE AcnmSMLoginInfo (
     Id int IDENTITY(1,1) PRIMARY KEY,
     AccId int NULL,
-    BigID varchar(50) NULL,
     SMSite nvarchar(100) NULL,
     [Url] nvarchar(max) NULL,
     IsValid bit NOT NULL DEFAULT 1

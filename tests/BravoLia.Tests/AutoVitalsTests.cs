@@ -23,7 +23,7 @@ public class AutoVitalsTests
             fields.Select(f => new { Param = f + "XPath", Value = $".//span[@class='{f.ToLower().TrimEnd('s')}']" })
                   .Append(new { Param = "ReviewsXPath", Value = "//div[@class='review']" }));
         await db.ExecuteAsync("INSERT INTO Accounts (AccountId, AccountFullName) VALUES (@Id, @Name)", accIds.Select(i => new { Id = i, Name = $"Shop {i}" }));
-        await db.ExecuteAsync("INSERT INTO AcnmSMLoginInfo (AccId, BigID, SMSite, Url) VALUES (@Id, @Id, 'AutoVitalsReview', @Url)", accIds.Select(i => new { Id = i, Url = Url(s, i) }));
+        await db.ExecuteAsync("INSERT INTO AcnmSMLoginInfo (AccId, SMSite, Url) VALUES (@Id, 'AutoVitalsReview', @Url)", accIds.Select(i => new { Id = i, Url = Url(s, i) }));
     }
 
     [Fact]

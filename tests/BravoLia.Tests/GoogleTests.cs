@@ -23,11 +23,10 @@ public class GoogleTests
             await db.ExecuteAsync("INSERT INTO ScrapeURLParameters (ScrapeComponent, ScrapeParam, ScrapeValue) VALUES ('Google', @param, @value)", new { param, value });
         await db.ExecuteAsync("INSERT INTO Accounts (AccountId, BigID, AccountFullName) VALUES (@Id, @BigID, @Name)",
             Enumerable.Range(1, 5).Select(i => new { Id = i, BigID = $"{i}0", Name = $"Shop {i}" }));
-        await db.ExecuteAsync("INSERT INTO AcnmSMLoginInfo (AccId, BigID, SMSite, Url) VALUES (@AccId, @BigID, @Site, @Url)",
-            new[] { (1, "10"), (2, "20"), (2, "21"), (3, "30"), (4, "40"), (5, "50") }.Select(x => new
-            {
-                AccId = x.Item1, BigID = x.Item2, Site = x.Item1 == 5 ? "YelpReview" : "GoogleReview", Url = $"{s.Url}/reviews/google.com/maps/place/shop-{x.Item1}",
-            }));
+        await db.ExecuteAsync("INSERT INTO AcnmSMLoginInfo (AccId, SMSite, Url) VALUES (@AccId, @Site, @Url)", new[] { 1, 2, 2, 3, 4, 5 }.Select(i => new
+        {
+            AccId = i, Site = i == 5 ? "YelpReview" : "GoogleReview", Url = $"{s.Url}/reviews/google.com/maps/place/shop-{i}",
+        }));
     }
 
     [Fact]
