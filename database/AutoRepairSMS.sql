@@ -324,6 +324,7 @@ CREATE TABLE Shopware_Vehicles (
     Created_At nvarchar(255) NULL,
     Updated_At nvarchar(255) NULL
 )
+GO
 -- VinDecoder: the VINs waiting to be decoded and the decoded results (Vin8: the first 8 characters,
 -- Vin10: the 10th, the model year).
 CREATE TABLE ACES_Vins (
