@@ -1,3 +1,4 @@
+using BravoLia.Modules.CDK.Interfaces;
 using BravoLia.Modules.CDK.Models;
 using BravoLia.Modules.Commons.Interfaces;
 using Riok.Mapperly.Abstractions;
