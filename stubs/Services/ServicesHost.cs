@@ -49,5 +49,6 @@ internal static partial class Routes
 {
     public static void Map(WebApplication app, ServiceData data)
     {
+        MapCDK(app, data);
     }
 }

@@ -82,6 +82,19 @@ internal class DatabaseClient : DatabaseClientBase<CredentialsModel>, IDatabaseC
     }
 
     /// <summary>
+    /// Records the time of a dealer's extract run for the next delta: updates the row, or inserts
+    /// it the first time.
+    /// </summary>
+    public async Task SetLastUpdatedAsync(string bigID, string pip, DateTime lastUpdated)
+    {
+        using var connection = new SqlConnection(_autoRepairConnectionString);
+        var query = @"UPDATE [CDK_Updates] SET LastUpdated=@LastUpdated WHERE BigID=@BigID and PIP=@Pip
+IF @@ROWCOUNT = 0
+   INSERT INTO [CDK_Updates] (BigID, PIP, LastUpdated) VALUES (@BigID, @Pip, @LastUpdated)";
+        await connection.ExecuteAsync(query, new { bigID, pip, lastUpdated });
+    }
+
+    /// <summary>
     /// The cache file names are per dealer. Each table has its own file, which is shared by the
     /// read, export and delete methods for that table, so all three must use the same helper.
     /// </summary>
