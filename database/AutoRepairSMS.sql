@@ -420,6 +420,8 @@ CREATE TABLE CDK_Updates (
     BigID varchar(50) NOT NULL,
     PIP nvarchar(50) NOT NULL,
     LastUpdated datetime2 NULL
+)
+GO
 -- Shopware
 CREATE TABLE Shopware_Customers (
     RowId int IDENTITY(1,1) PRIMARY KEY,
