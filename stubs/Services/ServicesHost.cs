@@ -51,5 +51,7 @@ internal static partial class Routes
     {
         MapCDK(app, data);
         MapShopware(app, data);
+        MapSeq(app, data);
+        MapVinDecoder(app, data);
     }
 }
