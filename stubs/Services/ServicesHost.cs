@@ -52,6 +52,7 @@ internal static partial class Routes
         MapProtractor(app, data);
         MapShop4D(app, data);
         MapReviewPages(app, data);
+        MapCDK(app, data);
         MapShopware(app, data);
         MapSeq(app, data);
         MapVinDecoder(app, data);
