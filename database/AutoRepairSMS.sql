@@ -154,6 +154,8 @@ CREATE TABLE Shop4D_Vehicles (
     Model nvarchar(100) NULL,
     License nvarchar(50) NULL,
     Mileage int NULL
+)
+GO
 
 -- CDK (004): the dealers' customers, help employees and service repair orders, and the time of
 -- each dealer's last extract (PIP: Customer, HelpEmployee, SROD) for the next delta.
