@@ -19,3 +19,45 @@ CREATE TABLE LastUpdateOnlineSms (
     LastUpdatedOn datetime2 NULL
 )
 GO
+CREATE TABLE AllDataOnline_RO (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    DocumentId bigint NOT NULL,
+    UpdatedOn bigint NULL,
+    DocumentNumber nvarchar(50) NULL,
+    DocumentType nvarchar(50) NULL,
+    [Status] nvarchar(50) NULL,
+    CustomerId bigint NULL,
+    VehicleId bigint NULL,
+    CreatedOn datetime2 NULL,
+    LaborTotal decimal(18,2) NULL,
+    PartsTotal decimal(18,2) NULL,
+    Total decimal(18,2) NULL
+)
+GO
+CREATE TABLE AllDataOnline_Customers (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    CustomerId bigint NOT NULL,
+    [Name] nvarchar(200) NULL,
+    Email nvarchar(200) NULL,
+    Phone nvarchar(50) NULL,
+    [Address] nvarchar(200) NULL,
+    City nvarchar(100) NULL,
+    [State] nvarchar(50) NULL,
+    Zip nvarchar(20) NULL
+)
+GO
+CREATE TABLE AllDataOnline_Vehicles (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    VehicleId bigint NOT NULL,
+    CustomerId bigint NULL,
+    [Year] int NULL,
+    Make nvarchar(100) NULL,
+    Model nvarchar(100) NULL,
+    Vin nvarchar(50) NULL,
+    LicensePlate nvarchar(50) NULL,
+    Mileage int NULL
+)
+GO
