@@ -61,3 +61,53 @@ CREATE TABLE AllDataOnline_Vehicles (
     Mileage int NULL
 )
 GO
+CREATE TABLE AutoLeap_Customers (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    CustomerId nvarchar(50) NOT NULL,
+    FirstName nvarchar(100) NULL,
+    LastName nvarchar(100) NULL,
+    Email nvarchar(200) NULL,
+    Phone nvarchar(50) NULL,
+    [Address] nvarchar(200) NULL,
+    City nvarchar(100) NULL,
+    [State] nvarchar(50) NULL,
+    Zip nvarchar(20) NULL
+)
+GO
+CREATE TABLE AutoLeap_Vehicles (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    VehicleId nvarchar(50) NOT NULL,
+    CustomerId nvarchar(50) NULL,
+    [Year] int NULL,
+    Make nvarchar(100) NULL,
+    Model nvarchar(100) NULL,
+    Vin nvarchar(50) NULL,
+    LicensePlate nvarchar(50) NULL,
+    Mileage int NULL
+)
+GO
+CREATE TABLE AutoLeap_RepairOrders (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    RepairOrderId nvarchar(50) NOT NULL,
+    OrderNumber int NULL,
+    [Status] nvarchar(50) NULL,
+    CustomerId nvarchar(50) NULL,
+    VehicleId nvarchar(50) NULL,
+    InvoiceDate datetime2 NULL,
+    Total decimal(18,2) NULL
+)
+GO
+CREATE TABLE AutoLeap_Items (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    BigID varchar(50) NOT NULL,
+    ItemId nvarchar(50) NOT NULL,
+    RepairOrderId nvarchar(50) NOT NULL,
+    [Type] nvarchar(50) NULL,
+    [Name] nvarchar(500) NULL,
+    Quantity decimal(18,2) NULL,
+    Price decimal(18,2) NULL
+)
+GO

@@ -91,6 +91,7 @@ internal class SyncClient : ISyncClient
             await vehicleExporter.AddRangeDataAsync(records.ToVehicles(bigID), ct);
             await roExporter.AddRangeDataAsync(records.ToRepairOrders(bigID), ct);
             await itemExporter.AddRangeDataAsync(records.ToItems(bigID), ct);
+            nowTimestamp = Math.Max(nowTimestamp, records.Max(x => x.InvoiceDate) ?? 0);
         }            
 
         // Flushes the partial batches left after the last page. Without this, up to 99 rows per
