@@ -33,7 +33,7 @@ internal sealed class ServiceClient(CredentialsModel account)
                 password = _account.Password
             });
 
-        RestResponse response = await Client.PostAsync(request, ct);
+        RestResponse response = await Client.ExecutePostAsync(request, ct);
 
         // A failed login throws with the response body as the message, so nothing continues
         // unauthenticated.
