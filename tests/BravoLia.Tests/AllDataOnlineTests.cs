@@ -88,7 +88,7 @@ public class AllDataOnlineTests
     public async Task Sync_AWrongPasswordLogsAnAuthenticationException_AndTheNextAccountStillSyncs()
     {
         var events = new Events();
-        Log.Logger = new LoggerConfiguration().Enrich.FromLogContext().WriteTo.Sink(events).CreateLogger();
+        Log.Logger = new LoggerConfiguration().Enrich.FromLogContext().WriteTo.Sink(events).WriteTo.Logger(Log.Logger).CreateLogger();
         await using var s = await StartAsync(("ADO-3", "shop1", "wrong"), ("ADO-4", "shop2", "pw"));
         using var db = s.Open("AutoRepairSMS");
 
