@@ -51,5 +51,8 @@ internal static partial class Routes
     {
         MapAllDataOnline(app, data);
         MapAutoLeap(app, data);
+        MapShopware(app, data);
+        MapSeq(app, data);
+        MapVinDecoder(app, data);
     }
 }
