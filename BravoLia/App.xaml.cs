@@ -1,5 +1,10 @@
 using System.Collections.ObjectModel;
 using System.Windows;
+using BravoLia.Modules.AllDataOnline;
+using BravoLia.Modules.AutoLeap;
+using BravoLia.Modules.AutoVitals;
+using BravoLia.Modules.CDK;
+using BravoLia.Modules.Google;
 using BravoLia.Modules.Commons.Properties;
 using BravoLia.Modules.Commons.Utils;
 using BravoLia.Modules.Protractor;
@@ -36,6 +41,11 @@ public partial class App : PrismApplication
 
     protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
     {
+        moduleCatalog.AddModule<AllDataOnlineModule>();
+        moduleCatalog.AddModule<AutoLeapModule>();
+        moduleCatalog.AddModule<AutoVitalsModule>();
+        moduleCatalog.AddModule<CDKModule>();
+        moduleCatalog.AddModule<GoogleModule>();
         moduleCatalog.AddModule<ProtractorModule>();
         moduleCatalog.AddModule<Shop4DModule>();
         moduleCatalog.AddModule<ShopwareModule>();
