@@ -1,7 +1,15 @@
 using System.Collections.ObjectModel;
 using System.Windows;
+using BravoLia.Modules.AllDataOnline;
+using BravoLia.Modules.AutoLeap;
+using BravoLia.Modules.AutoVitals;
+using BravoLia.Modules.CDK;
+using BravoLia.Modules.Google;
 using BravoLia.Modules.Commons.Properties;
 using BravoLia.Modules.Commons.Utils;
+using BravoLia.Modules.Protractor;
+using BravoLia.Modules.Shop4D;
+using BravoLia.Modules.Shopware;
 using BravoLia.Modules.VinDecoder;
 using MaterialDesignExtensions.Model;
 using Microsoft.Extensions.Configuration;
@@ -33,6 +41,14 @@ public partial class App : PrismApplication
 
     protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
     {
+        moduleCatalog.AddModule<AllDataOnlineModule>();
+        moduleCatalog.AddModule<AutoLeapModule>();
+        moduleCatalog.AddModule<AutoVitalsModule>();
+        moduleCatalog.AddModule<CDKModule>();
+        moduleCatalog.AddModule<GoogleModule>();
+        moduleCatalog.AddModule<ProtractorModule>();
+        moduleCatalog.AddModule<Shop4DModule>();
+        moduleCatalog.AddModule<ShopwareModule>();
         moduleCatalog.AddModule<VinDecoderModule>();
     }
 

@@ -50,6 +50,12 @@ internal static partial class Routes
     public static void Map(WebApplication app, ServiceData data)
     {
         MapShopBoss(app, data);
+        MapProtractor(app, data);
+        MapShop4D(app, data);
+        MapReviewPages(app, data);
+        MapCDK(app, data);
+        MapAllDataOnline(app, data);
+        MapAutoLeap(app, data);
         MapShopware(app, data);
         MapVastOnline(app, data);
         MapSeq(app, data);
