@@ -3,9 +3,6 @@ using BravoLia.Modules.AllDataOnline.ViewModels;
 using BravoLia.Stubs.Services;
 using Dapper;
 using Microsoft.Data.SqlClient;
-using Serilog;
-using Serilog.Core;
-using Serilog.Events;
 
 namespace BravoLia.Tests;
 
@@ -13,10 +10,6 @@ public class AllDataOnlineTests
 {
     private const long T0 = 1_717_200_000_000;
 
-    private sealed class Events : List<LogEvent>, ILogEventSink
-    {
-        public void Emit(LogEvent e) { lock (this) Add(e); }
-    }
 
     private static AllDataOnlineAccount Account(string user, long firstId, int count) => new()
     {
@@ -87,14 +80,12 @@ public class AllDataOnlineTests
     [Fact]
     public async Task Sync_AWrongPasswordLogsAnAuthenticationException_AndTheNextAccountStillSyncs()
     {
-        var events = new Events();
-        Log.Logger = new LoggerConfiguration().Enrich.FromLogContext().WriteTo.Sink(events).WriteTo.Logger(Log.Logger).CreateLogger();
         await using var s = await StartAsync(("ADO-3", "shop1", "wrong"), ("ADO-4", "shop2", "pw"));
         using var db = s.Open("AutoRepairSMS");
 
         await SyncAsync(s);
 
-        Assert.Contains(events, e => e.Exception is AuthenticationException && e.Properties["BigID"].ToString() == "\"ADO-3\"");
+        Assert.Contains(StandIns.LogEvents, e => e.Exception is AuthenticationException && e.Properties["BigID"].ToString() == "\"ADO-3\"");
         Assert.Equal(new[] { 0, 0, 0, 3, 2, 3 }, await CountsAsync(db, "ADO-3", "ADO-4"));
     }
 }

@@ -2,9 +2,6 @@ using BravoLia.Modules.AutoLeap.ViewModels;
 using BravoLia.Stubs.Services;
 using Dapper;
 using Microsoft.Data.SqlClient;
-using Serilog;
-using Serilog.Core;
-using Serilog.Events;
 
 namespace BravoLia.Tests;
 
@@ -12,10 +9,6 @@ public class AutoLeapTests
 {
     private const long T0 = 1_717_200_000_000, Hour = 3_600_000;
 
-    private sealed class Events : List<LogEvent>, ILogEventSink
-    {
-        public void Emit(LogEvent e) { lock (this) Add(e); }
-    }
 
     private static AutoLeapEstimate Estimate(int i, long invoiceDate) => new()
     {
@@ -54,15 +47,13 @@ public class AutoLeapTests
     [Fact]
     public async Task Sync_ExportsEstimatesOverSeveralPagesOnce_AndARefusedLogInLogsTheServicesError()
     {
-        var events = new Events();
-        Log.Logger = new LoggerConfiguration().Enrich.FromLogContext().WriteTo.Sink(events).WriteTo.Logger(Log.Logger).CreateLogger();
         await using var s = await StartAsync(("AL-1", "shop1", "wrong"), ("AL-2", "shop1", "pw"));
         s.Data.AutoLeapAccounts.Add(new() { Username = "shop1", Password = "pw", Estimates = Enumerable.Range(0, 35).Select(i => Estimate(i, T0 + i * Hour)).ToList() });
         using var db = s.Open("AutoRepairSMS");
 
         await SyncAsync(s);
 
-        Assert.Contains(events, e => e.Exception?.Message == "Invalid email or password" && e.Properties["BigID"].ToString() == "\"AL-1\"");
+        Assert.Contains(StandIns.LogEvents, e => e.Exception?.Message == "Invalid email or password" && e.Properties["BigID"].ToString() == "\"AL-1\"");
         Assert.Equal(new[] { 0, 0, 0, 0 }, await CountsAsync(db, "AL-1"));
         Assert.Equal(new[] { 5, 7, 35, 70 }, await CountsAsync(db, "AL-2"));
 

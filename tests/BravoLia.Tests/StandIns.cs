@@ -2,6 +2,9 @@ using BravoLia.Stubs.Services;
 using BravoLia.Stubs.SqlServer;
 using Microsoft.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
+using Serilog;
+using Serilog.Core;
+using Serilog.Events;
 
 namespace BravoLia.Tests;
 
@@ -12,6 +15,7 @@ namespace BravoLia.Tests;
 public sealed class StandIns : IAsyncDisposable
 {
     private static readonly string[] Catalogs = ["V2Reports", "CSI03", "AutoRepairSMS", "AutoRepairSMSTransferInfo"];
+    private static readonly Captured Events = new();
     private readonly string _dataDir;
     private readonly SqlServerStub _sql;
     private readonly ServicesHost _services;
@@ -39,6 +43,25 @@ public sealed class StandIns : IAsyncDisposable
         sql.Start();
         var services = await ServicesHost.StartAsync(data ?? new ServiceData());
         return new StandIns(dataDir, sql, services, settings);
+    }
+
+    static StandIns()
+    {
+        Log.Logger = new LoggerConfiguration().MinimumLevel.Verbose().Enrich.FromLogContext().WriteTo.Sink(Events).CreateLogger();
+    }
+
+    /// <summary>The events the program has logged through Serilog's static logger so far.</summary>
+    public static IReadOnlyList<LogEvent> LogEvents
+    {
+        get { lock (Events) return [.. Events]; }
+    }
+
+    private sealed class Captured : List<LogEvent>, ILogEventSink
+    {
+        public void Emit(LogEvent logEvent)
+        {
+            lock (this) Add(logEvent);
+        }
     }
 
     public SqlConnection Open(string catalog) => new(Configuration.GetConnectionString(catalog));
