@@ -49,5 +49,7 @@ internal static partial class Routes
 {
     public static void Map(WebApplication app, ServiceData data)
     {
+        MapKukui(app, data);
+        MapYelp(app, data);
     }
 }
