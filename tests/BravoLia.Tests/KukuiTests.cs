@@ -19,7 +19,7 @@ public class KukuiTests
             new { P = "Rating", V = ".//span[@class='rating']/@data-rating" }, new { P = "Comment", V = ".//p[@class='comment']" },
             new { P = "Date", V = ".//time/@datetime" },
         });
-        db.Execute("INSERT INTO AcnmSMLoginInfo (AccId, BigID, SMSite, Url, IsValid) VALUES (@AccId, @AccId, 'KukuiReviewsURL', @Url, 1)",
+        db.Execute("INSERT INTO AcnmSMLoginInfo (AccId, SMSite, Url, IsValid) VALUES (@AccId, 'KukuiReviewsURL', @Url, 1)",
             accounts.Select(a => new { a.AccId, a.Url }));
     }
 

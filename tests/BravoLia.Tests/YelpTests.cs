@@ -9,7 +9,7 @@ public class YelpTests
     private static async Task<YelpSyncPageViewModel> SyncAsync(StandIns s, string alias)
     {
         using (var db = s.Open("V2Reports"))
-            db.Execute("INSERT INTO AcnmSMLoginInfo (AccId, BigID, SMSite, Url, IsValid) VALUES (5, '5', 'yelp', @Url, 1)",
+            db.Execute("INSERT INTO AcnmSMLoginInfo (AccId, SMSite, Url, IsValid) VALUES (5, 'yelp', @Url, 1)",
                 new { Url = $"{s.Url}/yelp.com/biz/{alias}" });
         var vm = new YelpSyncPageViewModel(s.Configuration);
         await vm.LoadAsync(default);
