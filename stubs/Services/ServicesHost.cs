@@ -51,5 +51,12 @@ internal static partial class Routes
     {
         MapKukui(app, data);
         MapYelp(app, data);
+        MapProtractor(app, data);
+        MapShop4D(app, data);
+        MapReviewPages(app, data);
+        MapCDK(app, data);
+        MapShopware(app, data);
+        MapSeq(app, data);
+        MapVinDecoder(app, data);
     }
 }

@@ -1,4 +1,6 @@
-using BravoLia.Modules.Kukui.ViewModels;
+// 007 shares the namespace BravoLia.Modules.Google.Clients with 006, so it is referenced under an alias.
+extern alias Kukui;
+using Kukui::BravoLia.Modules.Kukui.ViewModels;
 using BravoLia.Stubs.Services;
 using Dapper;
 using Microsoft.Extensions.Configuration;
