@@ -55,6 +55,8 @@ internal static partial class Routes
         MapShop4D(app, data);
         MapReviewPages(app, data);
         MapCDK(app, data);
+        MapAllDataOnline(app, data);
+        MapAutoLeap(app, data);
         MapShopware(app, data);
         MapSeq(app, data);
         MapVinDecoder(app, data);
