@@ -49,6 +49,8 @@ internal static partial class Routes
 {
     public static void Map(WebApplication app, ServiceData data)
     {
+        MapKukui(app, data);
+        MapYelp(app, data);
         MapProtractor(app, data);
         MapShop4D(app, data);
         MapReviewPages(app, data);
