@@ -7,10 +7,12 @@ using BravoLia.Modules.CDK;
 using BravoLia.Modules.Google;
 using BravoLia.Modules.Commons.Properties;
 using BravoLia.Modules.Commons.Utils;
+using BravoLia.Modules.Kukui;
 using BravoLia.Modules.Protractor;
 using BravoLia.Modules.Shop4D;
 using BravoLia.Modules.Shopware;
 using BravoLia.Modules.VinDecoder;
+using BravoLia.Modules.Yelp;
 using MaterialDesignExtensions.Model;
 using Microsoft.Extensions.Configuration;
 using Prism.DryIoc;
@@ -46,10 +48,12 @@ public partial class App : PrismApplication
         moduleCatalog.AddModule<AutoVitalsModule>();
         moduleCatalog.AddModule<CDKModule>();
         moduleCatalog.AddModule<GoogleModule>();
+        moduleCatalog.AddModule<KukuiModule>();
         moduleCatalog.AddModule<ProtractorModule>();
         moduleCatalog.AddModule<Shop4DModule>();
         moduleCatalog.AddModule<ShopwareModule>();
         moduleCatalog.AddModule<VinDecoderModule>();
+        moduleCatalog.AddModule<YelpModule>();
     }
 
     protected override Window CreateShell() => Container.Resolve<MainWindow>();
