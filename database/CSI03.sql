@@ -31,3 +31,25 @@ CREATE TABLE AutoVitalsScrapingData (
     AccountID int NOT NULL
 )
 GO
+CREATE TABLE KukuiReviewScrapingData (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    RequestURL nvarchar(max) NULL,
+    Name nvarchar(200) NOT NULL,
+    [Date] nvarchar(100) NULL,
+    Rating nvarchar(20) NULL,
+    Comments nvarchar(max) NULL,
+    AccountID int NOT NULL
+)
+GO
+CREATE TABLE YelpScrapingData (
+    Id int IDENTITY(1,1) PRIMARY KEY,
+    RequestURL nvarchar(max) NULL,
+    Name nvarchar(200) NOT NULL,
+    City nvarchar(100) NULL,
+    [State] nvarchar(50) NULL,
+    [Date] nvarchar(100) NULL,
+    Rating nvarchar(20) NULL,
+    Comments nvarchar(max) NULL,
+    AccountID int NOT NULL
+)
+GO
