@@ -24,8 +24,9 @@ public class ShopBossTests
     public async Task Sync_ExportsInvoicesOfEveryWindow_SkipsEmptyOnes_AndNothingTwice_WhileAWrongKeyFailsOnlyItsAccount()
     {
         StandIns.ClearCache("ShopBoss");
-        // Windows of the first run: days -60..-45 (none), -45..-30, -30..-15 (none), -15..0.
-        var shop = new ShopBossShop { ShopId = "77", Key = "right", Orders = [Order(1, DateTime.Today.AddDays(-40)), Order(2, DateTime.Today.AddDays(-35)), Order(3, DateTime.Today.AddDays(-5)), Order(4, DateTime.UtcNow.Date)] };
+        // Windows of the first run: days -60..-45 (none), -45..-30, -30..-15 (none), -15..0, then today.
+        var shop = new ShopBossShop { ShopId = "77", Key = "right",
+            Orders = [Order(1, DateTime.Today.AddDays(-40)), Order(2, DateTime.Today.AddDays(-35)), Order(3, DateTime.Today.AddDays(-5)), Order(4, DateTime.UtcNow.Date)] };
         await using var s = await StandIns.StartAsync(new ServiceData { ShopBossShops = [shop] });
         s.Configuration["ShopBoss:BaseUrl"] = s.Url;
         using (var v2 = s.Open("V2Reports"))
