@@ -10,7 +10,9 @@ using BravoLia.Modules.Commons.Utils;
 using BravoLia.Modules.Kukui;
 using BravoLia.Modules.Protractor;
 using BravoLia.Modules.Shop4D;
+using BravoLia.Modules.ShopBoss;
 using BravoLia.Modules.Shopware;
+using BravoLia.Modules.VastOnline;
 using BravoLia.Modules.VinDecoder;
 using BravoLia.Modules.Yelp;
 using MaterialDesignExtensions.Model;
@@ -51,7 +53,9 @@ public partial class App : PrismApplication
         moduleCatalog.AddModule<KukuiModule>();
         moduleCatalog.AddModule<ProtractorModule>();
         moduleCatalog.AddModule<Shop4DModule>();
+        moduleCatalog.AddModule<ShopBossModule>();
         moduleCatalog.AddModule<ShopwareModule>();
+        moduleCatalog.AddModule<VastOnlineModule>();
         moduleCatalog.AddModule<VinDecoderModule>();
         moduleCatalog.AddModule<YelpModule>();
     }
