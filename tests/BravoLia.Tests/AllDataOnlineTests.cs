@@ -46,8 +46,7 @@ public class AllDataOnlineTests
     {
         var counts = new List<int>();
         foreach (var bigID in bigIDs)
-            foreach (var table in new[] { "AllDataOnline_RO", "AllDataOnline_Customers", "AllDataOnline_Vehicles" })
-                counts.Add(await db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM {table} WHERE BigID=@bigID", new { bigID }));
+            counts.AddRange(await StandIns.CountRowsAsync(db, ["AllDataOnline_RO", "AllDataOnline_Customers", "AllDataOnline_Vehicles"], bigID));
         return counts.ToArray();
     }
 

@@ -36,13 +36,8 @@ public class AutoLeapTests
         await vm.SyncAsync(default);
     }
 
-    private static async Task<int[]> CountsAsync(SqlConnection db, string bigID)
-    {
-        var counts = new List<int>();
-        foreach (var table in new[] { "AutoLeap_Customers", "AutoLeap_Vehicles", "AutoLeap_RepairOrders", "AutoLeap_Items" })
-            counts.Add(await db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM {table} WHERE BigID=@bigID", new { bigID }));
-        return counts.ToArray();
-    }
+    private static Task<int[]> CountsAsync(SqlConnection db, string bigID)
+        => StandIns.CountRowsAsync(db, ["AutoLeap_Customers", "AutoLeap_Vehicles", "AutoLeap_RepairOrders", "AutoLeap_Items"], bigID);
 
     [Fact]
     public async Task Sync_ExportsEstimatesOverSeveralPagesOnce_AndARefusedLogInLogsTheServicesError()

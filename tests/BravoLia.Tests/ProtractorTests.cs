@@ -40,13 +40,13 @@ public class ProtractorTests
         T One<T>(string column, string kind) => db.QuerySingle<T>($"SELECT {column} FROM Protractor_{kind}s WHERE BigID='42' AND ID='{kind}-1'");
         Assert.Equal(("Ann", 120.50m, "Brakes", 2019, "Oil change"),
             (One<string>("FirstName", "Contact"), One<decimal>("GrandTotal", "Invoice"), One<string>("Title", "ServicePackage"), One<int>("Year", "ServiceItem"), One<string>("Description", "Appointment")));
-        Assert.Equal([1, 1, 1, 1, 1], Records.Keys.Select(k => db.ExecuteScalar<int>($"SELECT COUNT(*) FROM Protractor_{k}s")));
+        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, await StandIns.CountRowsAsync(db, Records.Keys.Select(k => $"Protractor_{k}s")));
         Assert.True(db.QuerySingle<DateTime>("SELECT LastUpdatedOn FROM LastUpdateOnlineSms WHERE AppName='Protractor' AND BigID='42'") > DateTime.UtcNow.AddMinutes(-5));
 
         // The next run is made to reach back over the first run's records: only the new change lands.
         await db.ExecuteAsync("UPDATE LastUpdateOnlineSms SET LastUpdatedOn=@d", new { d = DateTime.Today.AddDays(-30) });
         data.ProtractorRecords.Add(new("c1", "Contact", "Contact-2", DateTime.Today.AddDays(-1)));
         await vm.SyncAsync(default);
-        Assert.Equal([2, 1, 1, 1, 1], Records.Keys.Select(k => db.ExecuteScalar<int>($"SELECT COUNT(*) FROM Protractor_{k}s")));
+        Assert.Equal(new[] { 2, 1, 1, 1, 1 }, await StandIns.CountRowsAsync(db, Records.Keys.Select(k => $"Protractor_{k}s")));
     }
 }

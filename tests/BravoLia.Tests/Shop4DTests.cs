@@ -29,15 +29,15 @@ public class Shop4DTests
         await vm.LoadAsync(default);
         foreach (var item in vm.Items) item.IsSelected = true;
         Assert.Equal(["1", "2"], vm.Items.Select(i => i.BigID)); // the account with the wrong key goes first
-        int[] Counts(string bigId) => Tables.Select(t => db.ExecuteScalar<int>($"SELECT COUNT(*) FROM Shop4D_{t} WHERE BigID='{bigId}'")).ToArray();
+        Task<int[]> Counts(string bigId) => StandIns.CountRowsAsync(db, Tables.Select(t => $"Shop4D_{t}"), bigId);
 
         await vm.SyncAsync(default);
         Assert.All(data.Shop4DRanges, r => Assert.True(r.End <= r.Start.AddMonths(1)));
         Assert.Equal((DateTime.Today.AddYears(-2), DateTime.Today), (data.Shop4DRanges[0].Start, data.Shop4DRanges[^1].End));
         // The customer of both orders, with its two contacts and its vehicle, is exported once.
-        Assert.Equal([2, 1, 2, 2, 2, 1], Counts("2"));
+        Assert.Equal(new[] { 2, 1, 2, 2, 2, 1 }, await Counts("2"));
         Assert.Equal(DateTime.Today, db.QuerySingle<DateTime>("SELECT LastUpdatedOn FROM LastUpdateOnlineSms WHERE BigID='2'"));
-        Assert.Equal([0, 0, 0, 0, 0, 0], Counts("1"));
+        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, await Counts("1"));
         Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM LastUpdateOnlineSms WHERE BigID='1'"));
 
         // The next run starts at the saved date (moved back here over order 2): order 3 lands, order
@@ -45,7 +45,7 @@ public class Shop4DTests
         await db.ExecuteAsync("UPDATE LastUpdateOnlineSms SET LastUpdatedOn=@d", new { d = DateTime.Today.AddDays(-300) });
         data.Shop4DOrders.AddRange([Order("3", 100, "c2", "v2"), Order("4", 400, "c3", "v3")]);
         await vm.SyncAsync(default);
-        Assert.Equal([4, 2, 3, 3, 3, 2], Counts("2"));
+        Assert.Equal(new[] { 4, 2, 3, 3, 3, 2 }, await Counts("2"));
     }
 
     [Fact]

@@ -40,7 +40,7 @@ public class ShopBossTests
         await vm.SyncAsync(default);
 
         using var db = s.Open("AutoRepairSMSTransferInfo");
-        async Task<int[]> CountsAsync() => [.. await db.QueryAsync<int>(string.Join(" UNION ALL ", Tables.Select(t => $"SELECT COUNT(*) FROM ShopBoss_{t}")))];
+        Task<int[]> CountsAsync() => StandIns.CountRowsAsync(db, Tables.Select(t => $"ShopBoss_{t}"));
         Assert.Equal(new[] { 4, 4, 4, 8, 4, 4 }, await CountsAsync());
         Assert.Equal(("Ann", "VIN1", 99.5m), await db.QuerySingleAsync<(string, string, decimal)>(
             "SELECT c.CustomerFirst, v.Vin, r.TotalRO FROM ShopBoss_RepairOrders r JOIN ShopBoss_Customers c ON c.CustomerID=r.CustomerID JOIN ShopBoss_Vehicles v ON v.VehID=r.VehID WHERE r.ROID=1"));

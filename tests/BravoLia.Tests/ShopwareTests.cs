@@ -66,7 +66,7 @@ public class ShopwareTests
         vm.Items.Single().IsSelected = true;
         await vm.SyncAsync(default);
 
-        async Task<int[]> CountsAsync() => [.. await db.QueryAsync<int>(string.Join(" UNION ALL ", Tables.Select(t => $"SELECT COUNT(*) FROM Shopware_{t} WHERE BigID='100'")))];
+        Task<int[]> CountsAsync() => StandIns.CountRowsAsync(db, Tables.Select(t => $"Shopware_{t}"), "100");
         Assert.Equal(new[] { 3, 3, 3, 3, 3, 3, 3, 1, 1, 3 }, await CountsAsync());
         Assert.Equal("3,4", await db.ExecuteScalarAsync<string>("SELECT Integrator_Tags FROM Shopware_RepairOrders WHERE Id=1"));
         Assert.Equal([(10, (int?)1), (10, 2), (11, null)], await db.QueryAsync<(int, int?)>("SELECT Id, CustomerId FROM Shopware_Vehicles ORDER BY Id, CustomerId"));

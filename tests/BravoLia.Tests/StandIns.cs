@@ -1,5 +1,6 @@
 using BravoLia.Stubs.Services;
 using BravoLia.Stubs.SqlServer;
+using Dapper;
 using Microsoft.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Serilog;
@@ -65,6 +66,15 @@ public sealed class StandIns : IAsyncDisposable
     }
 
     public SqlConnection Open(string catalog) => new(Configuration.GetConnectionString(catalog));
+
+    /// <summary>The row count of each table; only the account's rows when bigId is given.</summary>
+    public static async Task<int[]> CountRowsAsync(SqlConnection db, IEnumerable<string> tables, string? bigId = null)
+    {
+        var counts = new List<int>();
+        foreach (var table in tables)
+            counts.Add(await db.ExecuteScalarAsync<int>($"SELECT COUNT(*) FROM {table}" + (bigId == null ? "" : " WHERE BigID=@bigId"), new { bigId }));
+        return [.. counts];
+    }
 
     /// <summary>Deletes the module's cache folder, as the program keeps it between runs.</summary>
     public static void ClearCache(string appName)

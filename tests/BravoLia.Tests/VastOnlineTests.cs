@@ -43,8 +43,7 @@ public class VastOnlineTests
         foreach (var item in vm.Items) item.IsSelected = true;
         await vm.SyncAsync(default);
 
-        async Task<int[]> CountsAsync() => [.. await db.QueryAsync<int>(
-            "SELECT COUNT(*) FROM VastOnline_RO UNION ALL SELECT COUNT(*) FROM VastOnline_Customers UNION ALL SELECT COUNT(*) FROM VastOnline_Vehicles")];
+        Task<int[]> CountsAsync() => StandIns.CountRowsAsync(db, ["VastOnline_RO", "VastOnline_Customers", "VastOnline_Vehicles"]);
         Assert.Equal(new[] { 3, 3, 2 }, await CountsAsync());
         Assert.Equal([("J1", "VIN10", "VO2"), ("J2", "VIN11", "VO2"), ("J3", "VIN10", "VO2")], await db.QueryAsync<(string, string, string)>(
             "SELECT r.Document, v.Vin, r.BigID FROM VastOnline_RO r JOIN VastOnline_Vehicles v ON v.VehicleID=r.VehicleID ORDER BY r.Document"));
