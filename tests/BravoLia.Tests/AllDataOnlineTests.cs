@@ -84,7 +84,7 @@ public class AllDataOnlineTests
 
         await SyncAsync(s);
 
-        Assert.Contains(StandIns.LogEvents, e => e.Exception is AuthenticationException && e.Properties["BigID"].ToString() == "\"ADO-3\"");
+        Assert.Contains(StandIns.Errors("ADO-3"), e => e is AuthenticationException);
         Assert.Equal(new[] { 0, 0, 0, 3, 2, 3 }, await CountsAsync(db, "ADO-3", "ADO-4"));
     }
 }

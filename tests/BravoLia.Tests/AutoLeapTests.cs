@@ -48,7 +48,7 @@ public class AutoLeapTests
 
         await SyncAsync(s);
 
-        Assert.Contains(StandIns.LogEvents, e => e.Exception?.Message == "Invalid email or password" && e.Properties["BigID"].ToString() == "\"AL-1\"");
+        Assert.Contains(StandIns.Errors("AL-1"), e => e?.Message == "Invalid email or password");
         Assert.Equal(new[] { 0, 0, 0, 0 }, await CountsAsync(db, "AL-1"));
         Assert.Equal(new[] { 5, 7, 35, 70 }, await CountsAsync(db, "AL-2"));
 

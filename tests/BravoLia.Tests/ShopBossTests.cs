@@ -1,16 +1,11 @@
 using BravoLia.Modules.ShopBoss.ViewModels;
 using BravoLia.Stubs.Services;
 using Dapper;
-using Serilog.Events;
 
 namespace BravoLia.Tests;
 
 public class ShopBossTests
 {
-    /// <summary>The exceptions the page logged as an account's failure.</summary>
-    private static Exception?[] Errors(string bigId) => [.. StandIns.LogEvents
-        .Where(e => e.Level == LogEventLevel.Error && e.Properties.TryGetValue("BigID", out var v) && v.ToString() == $"\"{bigId}\"").Select(e => e.Exception)];
-
     private static readonly string[] Tables = ["RepairOrders", "Customers", "Vehicles", "Parts", "Labors", "Sublets"];
 
     private static ShopBossOrder Order(int roId, DateTime dateIn) => new()
@@ -47,12 +42,12 @@ public class ShopBossTests
         Assert.Equal(["SB2"], await db.QueryAsync<string>("SELECT DISTINCT BigID FROM ShopBoss_Parts"));
         using var sms = s.Open("AutoRepairSMS");
         Assert.Equal(["SB2"], await sms.QueryAsync<string>("SELECT BigID FROM LastUpdateOnlineSms WHERE AppName='ShopBoss' AND TableName='ro'"));
-        Assert.Single(Errors("SB1"));
-        Assert.Empty(Errors("SB2"));
+        Assert.Single(StandIns.Errors("SB1"));
+        Assert.Empty(StandIns.Errors("SB2"));
 
         // The second run asks again from the day before the last sync, which holds order 4.
         await vm.SyncAsync(default);
         Assert.Equal(new[] { 4, 4, 4, 8, 4, 4 }, await CountsAsync());
-        Assert.Empty(Errors("SB2"));
+        Assert.Empty(StandIns.Errors("SB2"));
     }
 }

@@ -51,10 +51,11 @@ public sealed class StandIns : IAsyncDisposable
         Log.Logger = new LoggerConfiguration().MinimumLevel.Verbose().Enrich.FromLogContext().WriteTo.Sink(Events).CreateLogger();
     }
 
-    /// <summary>The events the program has logged through Serilog's static logger so far.</summary>
-    public static IReadOnlyList<LogEvent> LogEvents
+    /// <summary>The exceptions the program has logged as errors of the account so far.</summary>
+    public static Exception?[] Errors(string bigId)
     {
-        get { lock (Events) return [.. Events]; }
+        lock (Events)
+            return [.. Events.Where(e => e.Level == LogEventLevel.Error && e.Properties.TryGetValue("BigID", out var v) && v.ToString() == $"\"{bigId}\"").Select(e => e.Exception)];
     }
 
     private sealed class Captured : List<LogEvent>, ILogEventSink

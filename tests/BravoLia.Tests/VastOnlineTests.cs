@@ -4,16 +4,11 @@ using System.Text.Json.Nodes;
 using BravoLia.Modules.VastOnline.ViewModels;
 using BravoLia.Stubs.Services;
 using Dapper;
-using Serilog.Events;
 
 namespace BravoLia.Tests;
 
 public class VastOnlineTests
 {
-    /// <summary>The exceptions the page logged as an account's failure.</summary>
-    private static Exception?[] Errors(string bigId) => [.. StandIns.LogEvents
-        .Where(e => e.Level == LogEventLevel.Error && e.Properties.TryGetValue("BigID", out var v) && v.ToString() == $"\"{bigId}\"").Select(e => e.Exception)];
-
     private static JsonObject Job(string document, int vehicleId, DateTime updated) => JsonSerializer.SerializeToNode(new
     {
         acct = $"A{document}", document, branch = "B1", dateUpdated = updated.ToString("s"), dateTime = updated.ToString("s"),
@@ -48,12 +43,12 @@ public class VastOnlineTests
         Assert.Equal([("J1", "VIN10", "VO2"), ("J2", "VIN11", "VO2"), ("J3", "VIN10", "VO2")], await db.QueryAsync<(string, string, string)>(
             "SELECT r.Document, v.Vin, r.BigID FROM VastOnline_RO r JOIN VastOnline_Vehicles v ON v.VehicleID=r.VehicleID ORDER BY r.Document"));
         Assert.Equal(["J1", "J2", "J3"], data.VastOnlineDetailsAsked);
-        Assert.IsType<AuthenticationException>(Assert.Single(Errors("VO1")));
-        Assert.Empty(Errors("VO2"));
+        Assert.IsType<AuthenticationException>(Assert.Single(StandIns.Errors("VO1")));
+        Assert.Empty(StandIns.Errors("VO2"));
 
         await vm.SyncAsync(default);
         Assert.Equal(new[] { 3, 3, 2 }, await CountsAsync());
         Assert.Equal(["J1", "J2", "J3"], data.VastOnlineDetailsAsked);
-        Assert.Empty(Errors("VO2"));
+        Assert.Empty(StandIns.Errors("VO2"));
     }
 }
