@@ -57,7 +57,7 @@ public class KukuiTests
     }
 
     [Fact]
-    public async Task Sync_FollowsARedirectToAReviewPage_AndMarksOneElsewhereInvalidAndUnticked()
+    public async Task Sync_FollowsARedirectToAReviewPage_MarksOneElsewhereInvalidAndUnticked_AndLogsAMissingPage()
     {
         StandIns.ClearCache("Kukui");
         var data = new ServiceData { KukuiShops =
@@ -67,16 +67,17 @@ public class KukuiTests
             new() { Slug = "closed", RedirectTo = "/kukui/" },
         } };
         await using var s = await StandIns.StartAsync(data);
-        Seed(s, (7, $"{s.Url}/kukui/old-name/reviews"), (8, $"{s.Url}/kukui/closed/reviews"));
+        Seed(s, (7, $"{s.Url}/kukui/old-name/reviews"), (8, $"{s.Url}/kukui/closed/reviews"), (9, $"{s.Url}/kukui/gone/reviews"));
 
         var vm = await SyncAllAsync(s.Configuration);
 
         Assert.Equal(["Ann"], Names(s, 7));
         Assert.Empty(Names(s, 8));
-        Assert.Equal([(7, true), (8, false)], s.Open("V2Reports").Query<(int, bool)>("SELECT AccId, IsValid FROM AcnmSMLoginInfo ORDER BY AccId"));
+        Assert.Contains(StandIns.Errors("9"), e => e is HttpRequestException && e.Message == $"{s.Url}/kukui/gone/reviews answered NotFound");
+        Assert.Equal([(7, true), (8, false), (9, true)], s.Open("V2Reports").Query<(int, bool)>("SELECT AccId, IsValid FROM AcnmSMLoginInfo ORDER BY AccId"));
         Assert.False(vm.Items.Single(x => x.AccID == 8).IsSelected);
         var reloaded = new KukuiSyncPageViewModel(s.Configuration);
         await reloaded.LoadAsync(default);
-        Assert.Equal([(7, true), (8, false)], reloaded.Items.OrderBy(x => x.AccID).Select(x => (x.AccID, x.IsSelected)));
+        Assert.Equal([(7, true), (8, false), (9, true)], reloaded.Items.OrderBy(x => x.AccID).Select(x => (x.AccID, x.IsSelected)));
     }
 }

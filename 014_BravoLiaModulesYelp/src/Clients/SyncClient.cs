@@ -55,8 +55,11 @@ internal class SyncClient : ISyncClient
         while (true)
         {
             var request = new RestRequest().AddQueryParameter("sort_by", "date_desc").AddQueryParameter("start", start);
-            var response = await client.GetAsync<YelpReviewResponse>(request, ct);
             var requestUrl = client.BuildUri(request).ToString();
+            var result = await client.ExecuteGetAsync<YelpReviewResponse>(request, ct);
+            if (!result.IsSuccessful)
+                throw new HttpRequestException($"{requestUrl} answered {result.StatusCode}", result.ErrorException);
+            var response = result.Data;
 
             foreach (var review in response.Reviews)
             {

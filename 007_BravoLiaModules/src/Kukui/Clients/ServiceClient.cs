@@ -34,7 +34,8 @@ internal class ServiceClient(SocialMediaCredentialsModel account, bool useProxy)
             url = location;
             response = await client.ExecuteGetAsync(new RestRequest(url), ct);
         }
-        response.ThrowIfError();
+        if (!response.IsSuccessful)
+            throw new HttpRequestException($"{url} answered {response.StatusCode}", response.ErrorException);
 
         var document = new HtmlDocument();
         document.LoadHtml(response.Content);
