@@ -52,19 +52,20 @@ public class ShopwareTests
     ];
 
     [Fact]
-    public async Task Sync_ExportsEveryListOverPages_WithItsOwnCheckpoint_AndNothingTwice()
+    public async Task Sync_ExportsEveryListOverPages_WithItsOwnCheckpoint_AndNothingTwice_AndLogsAnUnknownShop()
     {
         StandIns.ClearCache("Shopware");
         await using var s = await StandIns.StartAsync(new ServiceData { ShopwareShops = [Shop()] });
         using var db = s.Open("AutoRepairSMS");
         await db.ExecuteAsync(
-            "INSERT INTO OnlineSmsCredentials (ApplicationName, BigID, URL, Other1, Other2, Username, Password) VALUES ('Shopware', @BigID, @URL, 't1', 's1', 'partner', 'secret')",
-            new { BigID = "100", URL = s.Url });
+            "INSERT INTO OnlineSmsCredentials (ApplicationName, BigID, URL, Other1, Other2, Username, Password) VALUES ('Shopware', @BigID, @URL, 't1', @Shop, 'partner', 'secret')",
+            new[] { new { BigID = "100", URL = s.Url, Shop = "s1" }, new { BigID = "101", URL = s.Url, Shop = "s9" } });
 
         var vm = new ShopwareSyncPageViewModel(s.Configuration);
         await vm.LoadAsync(default);
-        vm.Items.Single().IsSelected = true;
+        foreach (var item in vm.Items) item.IsSelected = true;
         await vm.SyncAsync(default);
+        Assert.Contains(StandIns.Errors("101"), e => e is HttpRequestException && e.Message.StartsWith($"{s.Url}/api/v1/tenants/t1/shops/s9/") && e.Message.EndsWith(" answered NotFound"));
 
         Task<int[]> CountsAsync() => StandIns.CountRowsAsync(db, Tables.Select(t => $"Shopware_{t}"), "100");
         Assert.Equal(new[] { 3, 3, 3, 3, 3, 3, 3, 1, 1, 3 }, await CountsAsync());

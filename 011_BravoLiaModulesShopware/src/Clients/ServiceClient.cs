@@ -41,7 +41,8 @@ internal class ServiceClient(CredentialsModel account)
 				request.AddQueryParameter("updated_after", updatedAfter.Value.ToString("yyyy-MM-ddTHH:mm:ssZ"));
 
 			var response = await _client.ExecuteGetAsync<PageableResponse<T>>(request, ct);
-			response.ThrowIfError();
+			if (!response.IsSuccessful)
+				throw new HttpRequestException($"{_client.BuildUri(request)} answered {response.StatusCode}", response.ErrorException);
 			yield return response.Data!;
 
 			if (page >= response.Data!.TotalPages)
