@@ -13,7 +13,7 @@ public class Shop4DTests
     private static readonly string[] Tables = ["Contacts", "Customers", "Labors", "Parts", "RepairOrders", "Vehicles"];
 
     [Fact]
-    public async Task Sync_ExportsOrdersMonthByMonthFromTheLastSync_OnceEach_AndAWrongKeyFailsOnlyItsAccount()
+    public async Task Sync_ExportsOrdersMonthByMonthFromTheLastSync_OnceEach_AndAWrongKeyOrAddressFailsOnlyItsAccount()
     {
         StandIns.ClearCache("Shop4D");
         var data = new ServiceData { Shop4DShops = [new("S1", "key")] };
@@ -23,12 +23,12 @@ public class Shop4DTests
         using var db = s.Open("AutoRepairSMS");
         await db.ExecuteAsync("""
             INSERT INTO OnlineSmsCredentials (ApplicationName, BigID, URL, Other1, Other2, Other3) VALUES
-            ('Shop4D', '1', @Url, 'S1', 'Wrong key', 'bad'), ('Shop4D', '2', @Url, 'S1', 'Shop', 'key')
-            """, new { Url = s.Url + "/shop4d" });
+            ('Shop4D', '1', @Url, 'S1', 'Wrong key', 'bad'), ('Shop4D', '2', @Url, 'S1', 'Shop', 'key'), ('Shop4D', '3', @Wrong, 'S1', 'Moved', 'key')
+            """, new { Url = s.Url + "/shop4d", Wrong = s.Url + "/shop4d-old" });
         var vm = new Shop4DSyncPageViewModel(s.Configuration);
         await vm.LoadAsync(default);
         foreach (var item in vm.Items) item.IsSelected = true;
-        Assert.Equal(["1", "2"], vm.Items.Select(i => i.BigID)); // the account with the wrong key goes first
+        Assert.Equal(["1", "2", "3"], vm.Items.Select(i => i.BigID)); // the account with the wrong key goes first
         Task<int[]> Counts(string bigId) => StandIns.CountRowsAsync(db, Tables.Select(t => $"Shop4D_{t}"), bigId);
 
         await vm.SyncAsync(default);
@@ -38,7 +38,8 @@ public class Shop4DTests
         Assert.Equal(new[] { 2, 1, 2, 2, 2, 1 }, await Counts("2"));
         Assert.Equal(DateTime.Today, db.QuerySingle<DateTime>("SELECT LastUpdatedOn FROM LastUpdateOnlineSms WHERE BigID='2'"));
         Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, await Counts("1"));
-        Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM LastUpdateOnlineSms WHERE BigID='1'"));
+        Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM LastUpdateOnlineSms WHERE BigID IN ('1', '3')"));
+        Assert.Contains(StandIns.Errors("3"), e => e is HttpRequestException && e.Message.EndsWith(" answered NotFound"));
 
         // The next run starts at the saved date (moved back here over order 2): order 3 lands, order
         // 2 is not exported twice and order 4, older than the saved date, is not asked for.

@@ -18,7 +18,7 @@ internal class ServiceClient(CredentialsModel account)
 
     /// <summary>
     /// The orders dated from start up to, not including, end. A refused request (e.g. wrong keys)
-    /// throws.
+    /// or a wrong address throws.
     /// </summary>
     public async Task<IReadOnlyCollection<RepairOrderInfo>> GetRepairOrdersAsync(DateTime start, DateTime end, CancellationToken ct)
     {
@@ -27,7 +27,10 @@ internal class ServiceClient(CredentialsModel account)
             .AddHeader("ApiKey", _account.ApiKey)
             .AddQueryParameter("startDate", start.ToString("s"))
             .AddQueryParameter("endDate", end.ToString("s"));
-        var orders = await Client.GetAsync<List<RepairOrderInfo>>(request, ct) ?? new();
+        var response = await Client.ExecuteGetAsync<List<RepairOrderInfo>>(request, ct);
+        if (!response.IsSuccessful)
+            throw new HttpRequestException($"{Client.BuildUri(request)} answered {response.StatusCode}", response.ErrorException);
+        var orders = response.Data ?? new();
         Log.Debug("{Count} ro found from {Start} to {End}", orders.Count, start, end);
         return orders;
     }
