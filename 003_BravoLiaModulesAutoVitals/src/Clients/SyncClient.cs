@@ -45,8 +45,7 @@ namespace BravoLia.Modules.AutoVitals.Clients
 
             ReportProgress?.Invoke($"{_account.AccountFullName}: reading reviews");
             var response = await RestClientUtils.CreateRestClientForDownload(_useProxy).ExecuteGetAsync(new RestRequest(_account.URL), ct);
-            if (!response.IsSuccessful)
-                throw new HttpRequestException($"{_account.URL} answered {response.StatusCode}", response.ErrorException);
+            response.ThrowIfNotSuccessful(_account.URL);
             var document = new HtmlDocument();
             document.LoadHtml(response.Content);
 

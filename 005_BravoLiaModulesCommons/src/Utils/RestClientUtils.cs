@@ -122,6 +122,16 @@ public static class RestClientUtils
     }
 
     /// <summary>
+    /// Throws unless the response is a success (2xx), naming the address and the status. Unlike
+    /// ThrowIfError, a 404 throws too.
+    /// </summary>
+    public static void ThrowIfNotSuccessful(this RestResponse response, string url)
+    {
+        if (!response.IsSuccessful)
+            throw new HttpRequestException($"{url} answered {response.StatusCode}", response.ErrorException);
+    }
+
+    /// <summary>
     /// Sends each request as HTTP/2.
     /// </summary>
     private sealed class Http2Interceptor : Interceptor

@@ -28,8 +28,7 @@ internal class ServiceClient(CredentialsModel account)
             .AddQueryParameter("startDate", start.ToString("s"))
             .AddQueryParameter("endDate", end.ToString("s"));
         var response = await Client.ExecuteGetAsync<List<RepairOrderInfo>>(request, ct);
-        if (!response.IsSuccessful)
-            throw new HttpRequestException($"{Client.BuildUri(request)} answered {response.StatusCode}", response.ErrorException);
+        response.ThrowIfNotSuccessful(Client.BuildUri(request).ToString());
         var orders = response.Data ?? new();
         Log.Debug("{Count} ro found from {Start} to {End}", orders.Count, start, end);
         return orders;

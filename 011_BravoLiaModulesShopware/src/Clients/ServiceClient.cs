@@ -41,8 +41,7 @@ internal class ServiceClient(CredentialsModel account)
 				request.AddQueryParameter("updated_after", updatedAfter.Value.ToString("yyyy-MM-ddTHH:mm:ssZ"));
 
 			var response = await _client.ExecuteGetAsync<PageableResponse<T>>(request, ct);
-			if (!response.IsSuccessful)
-				throw new HttpRequestException($"{_client.BuildUri(request)} answered {response.StatusCode}", response.ErrorException);
+			response.ThrowIfNotSuccessful(_client.BuildUri(request).ToString());
 			yield return response.Data!;
 
 			if (page >= response.Data!.TotalPages)

@@ -57,8 +57,7 @@ internal class SyncClient : ISyncClient
             var request = new RestRequest().AddQueryParameter("sort_by", "date_desc").AddQueryParameter("start", start);
             var requestUrl = client.BuildUri(request).ToString();
             var result = await client.ExecuteGetAsync<YelpReviewResponse>(request, ct);
-            if (!result.IsSuccessful)
-                throw new HttpRequestException($"{requestUrl} answered {result.StatusCode}", result.ErrorException);
+            result.ThrowIfNotSuccessful(requestUrl);
             var response = result.Data;
 
             foreach (var review in response.Reviews)

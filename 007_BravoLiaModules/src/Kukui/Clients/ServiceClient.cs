@@ -34,8 +34,7 @@ internal class ServiceClient(SocialMediaCredentialsModel account, bool useProxy)
             url = location;
             response = await client.ExecuteGetAsync(new RestRequest(url), ct);
         }
-        if (!response.IsSuccessful)
-            throw new HttpRequestException($"{url} answered {response.StatusCode}", response.ErrorException);
+        response.ThrowIfNotSuccessful(url.ToString());
 
         var document = new HtmlDocument();
         document.LoadHtml(response.Content);
