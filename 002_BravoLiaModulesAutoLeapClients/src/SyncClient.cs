@@ -81,7 +81,8 @@ internal class SyncClient : ISyncClient
             ExportDataAsync = _database.ExportItemsAsync
         };
 
-        var nowTimestamp = 0L;
+        // Starts from the last sync time, so a run that gets no estimates keeps the checkpoint.
+        var nowTimestamp = (long)(DateTimeUtils.ToMillisTimestamp(start) ?? 0);
 
         // Each page is split into all four record kinds. Customers and vehicles are queued before
         // the orders and items that refer to them.

@@ -73,5 +73,11 @@ public class AutoLeapTests
         await SyncAsync(s);
 
         Assert.Equal(new[] { "ro1", "ro2", "ro3" }, await db.QueryAsync<string>("SELECT RepairOrderId FROM AutoLeap_RepairOrders ORDER BY RepairOrderId"));
+
+        // A run that lists no estimates keeps the checkpoint where it was.
+        estimates.ForEach(e => e.IsArchived = true);
+        await SyncAsync(s);
+        Assert.Equal(DateTimeOffset.FromUnixTimeMilliseconds(T0 + 96 * Hour).UtcDateTime,
+            await db.ExecuteScalarAsync<DateTime>("SELECT LastUpdatedOn FROM LastUpdateOnlineSms WHERE AppName='AutoLeap' AND BigID='AL-3' AND TableName='ro'"));
     }
 }
