@@ -24,7 +24,7 @@ public class CDKTests
     private static CdkRecord Ro(string extract, string no, DateTime changed) => new()
     {
         DealerId = "D1", Extract = extract, ChangedOn = changed,
-        Fields = { ["RONumber"] = no, ["VIN"] = "VIN" + no }, Values = { ["prtCost"] = ["10", "4.5"] }
+        Fields = { ["RONumber"] = no, ["VIN"] = "VIN" + no }, Values = { ["prtCost"] = ["10", "4.5"], ["lbrActualHours"] = ["1.5", "2"], ["linComebackFlag"] = ["N", "Y"] }
     };
 
     private static async Task<CDKSyncPageViewModel> AddDealerAsync(StandIns s, string password)
@@ -59,8 +59,8 @@ public class CDKTests
         var customer = db.QuerySingle<(string, string, string)>("SELECT FirstName, Email, Birthdate FROM CDK_Customer WHERE CustNo='C1'");
         Assert.Equal(("AnnC1", "C1@mail.test", "1980-02-03"), customer);
         Assert.Equal("Tech E1", db.QuerySingle<string>("SELECT Name FROM CDK_HelpEmp WHERE BigID='B1' AND Id='E1'"));
-        var ro = db.QuerySingle<(string, string)>("SELECT VIN, prtCost FROM CDK_SROD WHERE RONumber='R1'");
-        Assert.Equal(("VINR1", "10,4.5"), ro);
+        var ro = db.QuerySingle<(string, string, string, string)>("SELECT VIN, prtCost, lbrActualHours, linComebackFlag FROM CDK_SROD WHERE RONumber='R1'");
+        Assert.Equal(("VINR1", "10,4.5", "1.5,2", "N,Y"), ro);
         Assert.Equal(["R1", "R2"], Keys(db, "SELECT RONumber FROM CDK_SROD WHERE BigID='B1'"));
         Assert.Equal(["Customer", "HelpEmployee", "SROD"], Keys(db, "SELECT PIP FROM CDK_Updates WHERE BigID='B1'"));
         Assert.Contains("<CustNo>C2</CustNo>", File.ReadAllText(Paths.CustomerBulkTextPath));
