@@ -1,6 +1,10 @@
+using System.Data.Common;
+using System.IO.Compression;
 using BravoLia.Modules.Commons.Interfaces;
 using BravoLia.Modules.Commons.Models;
 using BravoLia.Modules.Commons.Utils;
+using Dapper;
+using Microsoft.Data.SqlClient;
 using Newtonsoft.Json;
 
 namespace BravoLia.Tests;
@@ -109,5 +113,61 @@ public class CommonsTests
         Assert.DoesNotContain(new ReviewExportModel { Name = "Ann", Rating = "4", Comments = "Great" }, set);
         Assert.DoesNotContain(new ReviewExportModel { Name = "ann", Rating = "5", Comments = "Great" }, set);
         Assert.DoesNotContain(new ReviewExportModel { Name = "Ann", Rating = "5", Comments = "Great!" }, set);
+    }
+
+    private class Account : IHasBigID, ISelectable
+    {
+        public string BigID { get; set; } = "";
+        public bool IsSelected { get; set; }
+    }
+
+    /// <summary>A cached row whose name, when written to the cache, can stand for the user's Cancel.</summary>
+    private class Row
+    {
+        public static CancellationTokenSource? CancelAt;
+        private string _name = "";
+        public string Name { get { if (_name == "Bob") CancelAt?.Cancel(); return _name; } set => _name = value; }
+    }
+
+    private class CacheClient(string connectionString) : DatabaseClientBase<Account>("CommonsTests")
+    {
+        protected override DbConnection GetDbConnection() => new SqlConnection(connectionString);
+
+        public Task<List<Row>> RowsAsync(CancellationToken ct) => GetExportedDataAsync<Row>(new Account { BigID = "1" },
+            "SELECT Name FROM GoogleReviewScrapingData WHERE AccountID=@BigID", id => GetCachePath(id, "rows.jl"), ct).ToListAsync(ct).AsTask();
+    }
+
+    [Fact]
+    public async Task DatabaseClientBase_AFirstReadCancelledWhileCachingLeavesNoPartialCache()
+    {
+        StandIns.ClearCache("CommonsTests");
+        await using var s = await StandIns.StartAsync();
+        using (var db = s.Open("CSI03"))
+            await db.ExecuteAsync("INSERT INTO GoogleReviewScrapingData (Name, AccountID) VALUES (@Name, 1)", new[] { "Ann", "Bob", "Cid" }.Select(Name => new { Name }));
+        var client = new CacheClient(s.Open("CSI03").ConnectionString);
+
+        using (Row.CancelAt = new CancellationTokenSource())
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => client.RowsAsync(Row.CancelAt.Token));
+        Row.CancelAt = null;
+
+        Assert.Equal(["Ann", "Bob", "Cid"], (await client.RowsAsync(default)).Select(r => r.Name));
+    }
+
+    [Fact]
+    public void ProxyExtensionGenerator_CallsAtOnceForOneProxyEachGetAWholePackage()
+    {
+        var host = "proxy-" + Guid.NewGuid().ToString("N");
+        try
+        {
+            var paths = new string[40];
+            Parallel.For(0, paths.Length, i => paths[i] = ProxyExtensionGenerator.CreateChromeExtensions(host, "3128", "user", "pass"));
+
+            using var zip = ZipFile.OpenRead(Assert.Single(paths.Distinct()));
+            Assert.Equal(["background.js", "manifest.json"], zip.Entries.Select(e => e.Name).Order());
+        }
+        finally
+        {
+            Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ProxyAuthCache", host + "_3128"), true);
+        }
     }
 }

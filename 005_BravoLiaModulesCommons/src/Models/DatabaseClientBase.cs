@@ -171,10 +171,12 @@ namespace BravoLia.Modules.Commons.Models
                     // The query gets no cancellation token and no time limit, so a slow query
                     // cannot be cancelled.
                     var result = await connection.QueryAsync<T>(query, parameter, commandTimeout: int.MaxValue);
-                    // Appending to a file that does not exist creates it. If the query returns no
+                    // The rows go to a temporary file that is moved into place once complete, so a
+                    // cancelled or failed write leaves no partial cache. If the query returns no
                     // rows, an empty file is still created, and later calls read it as an empty
                     // cache.
-                    await File.AppendAllLinesAsync(path, result.Select(x => JsonConvert.SerializeObject(x)), ct);
+                    await File.WriteAllLinesAsync(path + ".tmp", result.Select(x => JsonConvert.SerializeObject(x)), ct);
+                    File.Move(path + ".tmp", path, overwrite: true);
                 }
             }
 
@@ -207,9 +209,10 @@ namespace BravoLia.Modules.Commons.Models
             {
                 var output = await connection.ExecuteAsync(query, items, transaction, commandTimeout: int.MaxValue);
                 await transaction.CommitAsync(ct);
-                // The cache is written only after the commit. If this write fails, the rows stay
-                // committed, and the rollback in the catch below fails and is only logged.
-                await File.AppendAllLinesAsync(path, items.Select(x => JsonConvert.SerializeObject(x)), ct);
+                // The cache is written only after the commit, and is not cancelled then, so it keeps
+                // up with the rows written. If this write fails, the rows stay committed, and the
+                // rollback in the catch below fails and is only logged.
+                await File.AppendAllLinesAsync(path, items.Select(x => JsonConvert.SerializeObject(x)), CancellationToken.None);
 
                 Log.Debug("{Count} items exported, File: {File}", output, Path.GetFileNameWithoutExtension(path));
                 return output;
@@ -257,7 +260,7 @@ namespace BravoLia.Modules.Commons.Models
         private static async Task LogIfTruncationError<T>(string query, IEnumerable<T> items, string path, DbConnection connection, DbTransaction transaction, SqlException ex)
             where T : IHasBigID
         {
-            if (!ex.Message.StartsWith("String or binary data would be truncated."))
+            if (!ex.Message.StartsWith("String or binary data would be truncated"))
                 return;
 
             //  Send the items one-by-one to the database to find the item that is causing the problem

@@ -62,12 +62,15 @@ chrome.proxy.onRequest.addListener(proxyRequest, { urls: [""<all_urls>""]})";
 	""minimum_chrome_version"": ""50.0.0""
 }";
 
+    private static readonly Lock _gate = new();
+
     /// <summary>
     /// Creates one cache folder per host and port under the roaming application data folder, so
-    /// parallel callers with the same proxy share a path.
+    /// parallel callers with the same proxy share a path; they build it one at a time.
     /// </summary>
     public static string CreateChromeExtensions(string host, string port, string username, string password)
     {
+        using var _ = _gate.EnterScope();
 
         var localAppDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
         var proxyAuthPath = Path.Combine(localAppDataPath, "ProxyAuthCache", $"{host}_{port}");

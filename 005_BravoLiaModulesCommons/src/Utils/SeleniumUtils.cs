@@ -71,8 +71,8 @@ public static class SeleniumUtils
 
     public static WebDriverWait GetWebDriverWaiter(IWebDriver driver)
     {
-        // With int.MaxValue seconds, a wait never times out in practice; it ends only when its
-        // condition succeeds or throws.
-        return new WebDriverWait(driver, TimeSpan.FromSeconds(int.MaxValue));
+        // A page that never shows the awaited element fails the wait with a WebDriverTimeoutException
+        // after a minute, instead of hanging the sync.
+        return new WebDriverWait(driver, TimeSpan.FromMinutes(1));
     }
 }
