@@ -62,8 +62,8 @@ internal partial class ServiceClient
             Log.Debug("{Count} ro found", n);
             yield return invoice.Data.Repairorders.Repairorder;
             current = end;
-            // An empty window without that message ends the scan early.
-            if (current >= endDate || n == 0) yield break;
+            // An empty window without that message is passed on like any other, and the scan goes on.
+            if (current >= endDate) yield break;
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the ShopBoss Pro invoices API: GET /sbp/api/invoices/?shopid=&key=&startdate=&enddate=
 // answers the XML of the shop's repair orders dated in that window (both days included), the
-// "NO INVOICES FOUND" response message when there are none, and refuses a wrong shop ID or key.
+// "NO INVOICES FOUND" response message when there are none (or, for a shop that lists empty
+// windows, an empty order list), and refuses a wrong shop ID or key.
 using System.Xml.Linq;
 
 namespace BravoLia.Stubs.Services;
@@ -15,6 +16,8 @@ public class ShopBossShop
     public string ShopId { get; set; } = "";
     public string Key { get; set; } = "";
     public List<ShopBossOrder> Orders { get; set; } = new();
+    /// <summary>Answers a window without orders with an empty order list instead of the message.</summary>
+    public bool ListsEmptyWindows { get; set; }
 }
 
 public class ShopBossOrder
@@ -57,7 +60,7 @@ internal static partial class Routes
             if (shop == null || shop.Key != key)
                 return Reply(401, new XElement("responsemessage", "INVALID SHOP ID OR KEY"));
             var orders = shop.Orders.Where(o => o.DateIn.Date >= startdate.Date && o.DateIn.Date <= enddate.Date).ToList();
-            if (orders.Count == 0)
+            if (orders.Count == 0 && !shop.ListsEmptyWindows)
                 return Reply(200, new XElement("responsemessage", "NO INVOICES FOUND"));
             return Reply(200, new XElement("repairorders", orders.Select(o => ShopBossOrderXml(shop, o))));
         });

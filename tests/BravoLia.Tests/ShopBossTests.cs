@@ -50,4 +50,25 @@ public class ShopBossTests
         Assert.Equal(new[] { 4, 4, 4, 8, 4, 4 }, await CountsAsync());
         Assert.Empty(StandIns.Errors("SB2"));
     }
+
+    [Fact]
+    public async Task Sync_GoesOnPastAWindowWhoseOrderListIsEmpty()
+    {
+        StandIns.ClearCache("ShopBoss");
+        // Days -60..-45 and -30..-15 answer an empty list, without the no-invoices message.
+        var shop = new ShopBossShop { ShopId = "78", Key = "k", ListsEmptyWindows = true, Orders = [Order(5, DateTime.Today.AddDays(-40)), Order(6, DateTime.Today.AddDays(-5))] };
+        await using var s = await StandIns.StartAsync(new ServiceData { ShopBossShops = [shop] });
+        s.Configuration["ShopBoss:BaseUrl"] = s.Url;
+        using (var v2 = s.Open("V2Reports"))
+            await v2.ExecuteAsync("INSERT INTO Accounts (AccountId, BigID, AccountFullName, ShopBossShopID, ShopBossKey) VALUES (4, 'SB4', 'Shop', '78', 'k')");
+
+        var vm = new ShopBossSyncPageViewModel(s.Configuration);
+        await vm.LoadAsync(default);
+        vm.Items.Single().IsSelected = true;
+        await vm.SyncAsync(default);
+
+        using var db = s.Open("AutoRepairSMSTransferInfo");
+        Assert.Equal([5, 6], await db.QueryAsync<int>("SELECT ROID FROM ShopBoss_RepairOrders ORDER BY ROID"));
+        Assert.Empty(StandIns.Errors("SB4"));
+    }
 }
