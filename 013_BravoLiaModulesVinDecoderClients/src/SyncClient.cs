@@ -5,12 +5,13 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Authentication;
 using System.Threading;
 using System.Threading.Tasks;
 
 namespace BravoLia.Modules.VinDecoder.Clients;
 
-internal class SyncClient : ISyncClient
+internal class SyncClient : ISyncClient, IDisposable
 {
     private readonly ServiceClient _service;
     private CredentialsModel account;
@@ -33,7 +34,8 @@ internal class SyncClient : ISyncClient
     {
         var vins = await database.GetVinsAsync(account, ct).ToListAsync(ct);
         if (vins.Count == 0) return;
-        await _service.LoginAsync(ct);
+        if (!await _service.LoginAsync(ct))
+            throw new AuthenticationException("The decoder site's username or password is empty");
 
         var valid = 0;
         var invalid = 0;
@@ -106,4 +108,6 @@ internal class SyncClient : ISyncClient
 
         database.Clear([account]);
     }
+
+    public void Dispose() => _service.Dispose();
 }

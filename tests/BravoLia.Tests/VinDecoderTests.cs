@@ -61,10 +61,12 @@ public class VinDecoderTests
         Assert.Equal(expected, Results(s));
     }
 
-    [Fact]
-    public async Task Sync_WithCredentialsTheSiteRefuses_StoresNothing()
+    [Theory]
+    [InlineData("wrong")]
+    [InlineData("")]
+    public async Task Sync_WithCredentialsTheSiteRefusesOrEmpty_StoresNothing(string password)
     {
-        await using var s = await StartAndSyncAsync("wrong", Vins);
+        await using var s = await StartAndSyncAsync(password, Vins);
 
         Assert.Empty(Results(s));
     }

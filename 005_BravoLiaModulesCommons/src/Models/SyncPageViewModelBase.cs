@@ -77,6 +77,7 @@ public abstract class SyncPageViewModelBase<T> : BindableBase
             try
             {
                 var client = GetSyncClient(item, ct);
+                using var disposable = client as IDisposable;
                 client.ReportProgress = text => Status = text;
                 Log.Information("Syncing {AppName} account {BigID}", AppName, item.BigID);
                 await client.SyncAsync(ct);
