@@ -118,12 +118,9 @@ internal sealed class ServiceClient(CredentialsModel account)
 
             RestResponse<GetRepairOrderResponseModel> response = await Client.ExecuteGetAsync<GetRepairOrderResponseModel>(request, ct);
 
-            // A failed page quietly ends enumeration instead of throwing, unlike the customer
-            // listing.
-            if (!response.IsSuccessful)
-            {
-                break;
-            }
+            // A failed page throws, as in the customer listing, so the sync saves no checkpoint
+            // past the pages it did not read.
+            response.ThrowIfNotSuccessful(Client.BuildUri(request).ToString());
 
             Pagination pg = response.Data.Pagination;
 

@@ -133,10 +133,9 @@ namespace BravoLia.Modules.AllDataOnline.Clients
                     await vehicleExporter.AddDataAsync(veh, ct);
                 }
 
-                // The newest UpdatedOn seen on any page is kept for the next run. If no record on
-                // a page has UpdatedOn, Max on an empty sequence throws, ending the sync before
-                // the checkpoint is saved.
-                nowTimestamp = Math.Max(nowTimestamp, document.Where(x => x.UpdatedOn != null).Max(x => x.UpdatedOn!.Value));
+                // The newest UpdatedOn seen on any page is kept for the next run. A page with no
+                // record that has UpdatedOn leaves it as it was.
+                nowTimestamp = Math.Max(nowTimestamp, document.Max(x => x.UpdatedOn) ?? 0);
             }
 
             await _service.LogoutAsync(ct);

@@ -57,6 +57,8 @@ public partial class ServiceData
 {
     public List<AllDataOnlineAccount> AllDataOnlineAccounts { get; set; } = new();
     public int AllDataOnlinePageSize { get; set; } = 25;
+    /// <summary>Pages of the document list that answer 503, as a server failing for a moment.</summary>
+    public HashSet<int> AllDataOnlineFailingPages { get; } = new();
     /// <summary>How often each document's detail was asked for.</summary>
     public ConcurrentDictionary<long, int> AllDataOnlineDetailRequests { get; } = new();
 }
@@ -91,6 +93,7 @@ internal static partial class Routes
         {
             var account = Session(c);
             if (account == null) return unauthorized;
+            if (data.AllDataOnlineFailingPages.Contains(page)) return Results.StatusCode(503);
             bool Asked(string flag) => bool.TryParse(c.Request.Query[flag], out var b) && b;
             var docs = account.Documents.Where(d => Asked(d.Type) && Asked(d.Status));
             docs = sort == "update date desc" ? docs.OrderByDescending(d => d.UpdatedOn) : docs.OrderBy(d => d.DocumentId);

@@ -87,4 +87,23 @@ public class AllDataOnlineTests
         Assert.Contains(StandIns.Errors("ADO-3"), e => e is AuthenticationException);
         Assert.Equal(new[] { 0, 0, 0, 3, 2, 3 }, await CountsAsync(db, "ADO-3", "ADO-4"));
     }
+
+    [Fact]
+    public async Task Sync_AFailedPageFailsTheAccountWithoutACheckpoint_AndAnAccountWithoutOrdersSyncs()
+    {
+        await using var s = await StartAsync(("ADO-5", "shop1", "pw"), ("ADO-6", "shop3", "pw"));
+        s.Data.AllDataOnlineAccounts.Add(Account("shop3", 300, 0));
+        s.Data.AllDataOnlineFailingPages.Add(1);
+        using var db = s.Open("AutoRepairSMS");
+
+        await SyncAsync(s);
+
+        Assert.IsType<HttpRequestException>(Assert.Single(StandIns.Errors("ADO-5")));
+        Assert.Empty(StandIns.Errors("ADO-6"));
+        Assert.Equal(["ADO-6"], await db.QueryAsync<string>("SELECT BigID FROM LastUpdateOnlineSms WHERE AppName='AllDataOnline'"));
+
+        s.Data.AllDataOnlineFailingPages.Clear();
+        await SyncAsync(s);
+        Assert.Equal(new[] { 5, 2, 3 }, await CountsAsync(db, "ADO-5"));
+    }
 }
