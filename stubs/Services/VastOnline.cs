@@ -21,6 +21,9 @@ public partial class ServiceData
 
     public int VastOnlinePageSize { get; set; } = 25;
 
+    /// <summary>Pages of the job search that answer 503, as a server failing for a moment.</summary>
+    public HashSet<int> VastOnlineFailingPages { get; } = new();
+
     /// <summary>The documents whose details were asked for, in order.</summary>
     public ConcurrentQueue<string> VastOnlineDetailsAsked { get; } = new();
 }
@@ -63,7 +66,7 @@ internal static partial class Routes
             Results.Json(new { data = new { employee = new { branch = new { branch = User(c)!.Branch } } } }));
         api.MapPost("/job/getpaginginfo", (VastOnlineJobQuery q) =>
             Results.Json(new { data = (Jobs(q).Count + data.VastOnlinePageSize - 1) / data.VastOnlinePageSize }));
-        api.MapPost("/job/search", (VastOnlineJobQuery q) => Results.Json(Jobs(q)
+        api.MapPost("/job/search", (VastOnlineJobQuery q) => data.VastOnlineFailingPages.Contains(q.Page) ? Results.StatusCode(503) : Results.Json(Jobs(q)
             .Skip((q.Page - 1) * data.VastOnlinePageSize).Take(data.VastOnlinePageSize)
             .Select(j => { var listed = j.DeepClone().AsObject(); listed.Remove("customer"); listed.Remove("vehicle"); return listed; })));
         api.MapGet("/job/full", (string document, HttpContext c) =>

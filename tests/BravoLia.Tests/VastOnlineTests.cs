@@ -51,4 +51,29 @@ public class VastOnlineTests
         Assert.Equal(["J1", "J2", "J3"], data.VastOnlineDetailsAsked);
         Assert.Empty(StandIns.Errors("VO2"));
     }
+
+    [Fact]
+    public async Task Sync_AFailedPageFailsTheAccountWithoutASyncMark_SoTheNextRunExportsItsOlderJobs()
+    {
+        StandIns.ClearCache("VastOnline");
+        var data = new ServiceData
+        {
+            VastOnlineUsers = [new("napa", "secret", "B1")], VastOnlinePageSize = 2,
+            VastOnlineJobs = [Job("J1", 10, DateTime.Today.AddDays(-3)), Job("J2", 11, DateTime.Today.AddDays(-2)), Job("J3", 12, DateTime.Today.AddDays(-1))],
+        };
+        data.VastOnlineFailingPages.Add(2);
+        await using var s = await StandIns.StartAsync(data);
+        using var db = s.Open("AutoRepairSMS");
+        await db.ExecuteAsync("INSERT INTO OnlineSmsCredentials (ApplicationName, BigID, URL, Username, Password, Other2) VALUES ('VastOnline', 'VO3', @Url, 'napa', 'secret', 'Napa House')", new { s.Url });
+
+        var vm = new VastOnlineSyncPageViewModel(s.Configuration);
+        await vm.LoadAsync(default);
+        vm.Items.Single().IsSelected = true;
+        await vm.SyncAsync(default);
+        Assert.IsType<HttpRequestException>(Assert.Single(StandIns.Errors("VO3")));
+
+        data.VastOnlineFailingPages.Clear();
+        await vm.SyncAsync(default);
+        Assert.Equal(["J1", "J2", "J3"], await db.QueryAsync<string>("SELECT Document FROM VastOnline_RO ORDER BY Document"));
+    }
 }

@@ -93,9 +93,8 @@ internal class ServiceClient(CredentialsModel account)
 
             Log.Debug("{0}/{1} page parsed", activePage, paginationCount);
 
-            // A failed page ends the enumeration without an error. Pages already yielded are kept.
-            if (!roResponse.IsSuccessful)
-                break;
+            // A failed page throws, so the caller stores no sync mark past the pages it did not read.
+            roResponse.ThrowIfNotSuccessful(Client.BuildUri(roRestRequest).ToString());
 
             yield return roResponse.Data!;
         }
