@@ -62,7 +62,7 @@ internal partial class ServiceClient
             Log.Debug("{Count} ro found", n);
             yield return invoice.Data.Repairorders.Repairorder;
             current = end;
-            // An empty window without that message is passed on like any other, and the scan goes on.
+            // An empty window without that message is passed on, and the scan goes on.
             if (current >= endDate) yield break;
         }
     }
