@@ -78,14 +78,14 @@ namespace BravoLia.Modules.AllDataOnline.Clients
 
             long nowTimestamp = 0;
 
-            await foreach (IReadOnlyCollection<Document> document in _service.GetRepairOrdersAsync(startTimestamp, ct))
+            await foreach (IReadOnlyCollection<Document> documents in _service.GetRepairOrdersAsync(startTimestamp, ct))
             {
                 // A fresh cache for each page, so the repair-order, customer and vehicle passes
                 // below share one detail fetch per document within the page, and nothing is cached
                 // across pages.
                 var cached = new ServiceClientCached(_service);
 
-                foreach (RoExportModel item in document.ToRepairOrder())
+                foreach (RoExportModel item in documents.ToRepairOrder())
                 {
                     // Orders already present locally or queued in this run are skipped without
                     // fetching their details.
@@ -104,7 +104,7 @@ namespace BravoLia.Modules.AllDataOnline.Clients
                 }
 
                 var cMapping = new Dictionary<CustomerExportModel, Document>();
-                foreach (CustomerExportModel customer in document.ToCustomers(cMapping))
+                foreach (CustomerExportModel customer in documents.ToCustomers(cMapping))
                 {
                     if (customerExporter.Contains(customer)) continue;
 
@@ -120,7 +120,7 @@ namespace BravoLia.Modules.AllDataOnline.Clients
                 }
 
                 var vMapping = new Dictionary<VehicleExportModel, Document>();
-                foreach (VehicleExportModel vehicle in document.ToVehicles(vMapping))
+                foreach (VehicleExportModel vehicle in documents.ToVehicles(vMapping))
                 {
                     if (vehicleExporter.Contains(vehicle)) continue;
 
@@ -135,7 +135,7 @@ namespace BravoLia.Modules.AllDataOnline.Clients
 
                 // The newest UpdatedOn seen on any page is kept for the next run. A page with no
                 // record that has UpdatedOn leaves it as it was.
-                nowTimestamp = Math.Max(nowTimestamp, document.Max(x => x.UpdatedOn) ?? 0);
+                nowTimestamp = Math.Max(nowTimestamp, documents.Max(x => x.UpdatedOn) ?? 0);
             }
 
             await _service.LogoutAsync(ct);
