@@ -42,21 +42,19 @@ internal class SyncClient : ISyncClient
         var start = await GetLastUpdatedOnAsync(tableName, ct);
         await _service.LoginAsync(ct);
 
-        var hasBigID = _queryParameter;
-        
         var bigID = _queryParameter.BigID;
         // Keys that were already exported are loaded into hash sets with custom comparers. The
         // exporters can then skip records whose keys match, across all pages.
-        var customers = await _database.GetExportedCustomersAsync(hasBigID, ct)
+        var customers = await _database.GetExportedCustomersAsync(_queryParameter, ct)
             .ToHashSetAsync(new CustomerComparer(), ct);
         
-        var vehicles = await _database.GetExportedVehiclesAsync(hasBigID, ct)
+        var vehicles = await _database.GetExportedVehiclesAsync(_queryParameter, ct)
             .ToHashSetAsync(new VehicleComparer(), ct);
         
-        var orders = await _database.GetExportedOrdersAsync(hasBigID, ct)
+        var orders = await _database.GetExportedOrdersAsync(_queryParameter, ct)
             .ToHashSetAsync(new RepairOrderComparer(), ct);
         
-        var items = await _database.GetExportedItemsAsync(hasBigID, ct)
+        var items = await _database.GetExportedItemsAsync(_queryParameter, ct)
             .ToHashSetAsync(new ItemComparer(), ct);
         
         // Each exporter buffers new rows and writes them through its ExportDataAsync delegate in
