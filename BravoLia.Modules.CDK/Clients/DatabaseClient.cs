@@ -76,8 +76,8 @@ internal class DatabaseClient : DatabaseClientBase<CredentialsModel>, IDatabaseC
     public DateTime? GetLastUpdated(string bigID, string pip)
     {
         using var connection = new SqlConnection(_autoRepairConnectionString);
-        var qury = "SELECT LastUpdated FROM [CDK_Updates] WHERE BigID=@BigID and PIP=@Pip";
-        return connection.QueryFirstOrDefault<DateTime?>(qury, new { bigID, pip });
+        var query = "SELECT LastUpdated FROM [CDK_Updates] WHERE BigID=@BigID and PIP=@Pip";
+        return connection.QueryFirstOrDefault<DateTime?>(query, new { bigID, pip });
 
     }
 

@@ -22,8 +22,7 @@ internal static partial class Adapters
         {
             // p.BigID is read per item, so a change to it mid-enumeration stamps later records
             // differently.
-            var a = ToRepairOrder(item, p.BigID);
-            yield return        a;
+            yield return ToRepairOrder(item, p.BigID);
         }
     }
     /// <summary>
@@ -48,8 +47,7 @@ internal static partial class Adapters
     {
         foreach (var item in items)
         {
-           var a = ToCustomers(item, p.BigID);
-            yield return a;
+            yield return ToCustomers(item, p.BigID);
         }
     }
 

@@ -315,8 +315,8 @@ namespace BravoLia.Modules.CDK.Extensions
         {
             // The "./" prefix limits the match to direct children of node. A same-named element
             // deeper in the tree is never picked up.
-            var raw0 = node.SelectSingleNode("./" + tag);
-            return raw0 == null ? string.Empty : raw0.InnerText;
+            var child = node.SelectSingleNode("./" + tag);
+            return child == null ? string.Empty : child.InnerText;
         }
         /// <summary>
         /// Collects every &lt;v&gt; child of the direct child named tag and joins their texts with
@@ -329,8 +329,8 @@ namespace BravoLia.Modules.CDK.Extensions
         {
             // Text written directly inside tag, outside any <v> child, is ignored. A field read
             // with this helper but sent as plain text therefore comes out as an empty string.
-            var raw0 = node.SelectNodes("./" + tag + "/v");
-            return raw0 == null ? string.Empty : string.Join(",", raw0.Select(x => x.InnerText));
+            var values = node.SelectNodes("./" + tag + "/v");
+            return values == null ? string.Empty : string.Join(",", values.Select(x => x.InnerText));
         }
 
         /// <summary>
