@@ -72,8 +72,8 @@ chrome.proxy.onRequest.addListener(proxyRequest, { urls: [""<all_urls>""]})";
     {
         using var _ = _gate.EnterScope();
 
-        var localAppDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-        var proxyAuthPath = Path.Combine(localAppDataPath, "ProxyAuthCache", $"{host}_{port}");
+        var appDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+        var proxyAuthPath = Path.Combine(appDataPath, "ProxyAuthCache", $"{host}_{port}");
         var directoryPath = Path.Combine(proxyAuthPath, "Details");
         if (!Directory.Exists(directoryPath))
         {
