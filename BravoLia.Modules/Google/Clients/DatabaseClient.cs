@@ -57,12 +57,12 @@ namespace BravoLia.Modules.Google.Clients
                                        FROM added_row_number
                                        WHERE row_number = 1;
                                        """;
-            var db = await connection.QueryAsync<SocialMediaCredentialsModel>(commandText);
+            var rows = await connection.QueryAsync<SocialMediaCredentialsModel>(commandText);
             // The token is not passed to the query, so cancellation is noticed only after it
             // completes.
             ct.ThrowIfCancellationRequested();
             
-            var models = db.ToList();
+            var models = rows.ToList();
             SelectSavedCredentials(models);
             return models;
         }

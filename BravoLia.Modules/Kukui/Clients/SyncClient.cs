@@ -16,14 +16,14 @@ internal class SyncClient : ISyncClient
     private readonly int _chunkSize = 100;
     private readonly DatabaseClient _database;
     private readonly ServiceClient _service;
-    private readonly SocialMediaCredentialsModel _queryParameter;
+    private readonly SocialMediaCredentialsModel _account;
     private static System.Collections.Generic.IDictionary<string, string> _xpathDict;
     
     public SyncClient(DatabaseClient database, SocialMediaCredentialsModel account, bool useProxy)
     {
         _database = database;
         _service = new ServiceClient(account, useProxy);
-        _queryParameter = account;
+        _account = account;
     }
 
     public async Task SyncAsync(CancellationToken ct)
@@ -35,8 +35,8 @@ internal class SyncClient : ISyncClient
             _xpathDict = await _database.GetXPathAsync();
         }
 
-        var beforeCount = await _database.GetExportedReviewsAsync(_queryParameter,ct).ToHashSetAsync(new ReviewItemComparer(),ct);
-        var exporter = new BatchExporter<ReviewExportModel>(beforeCount, _chunkSize) { ExportDataAsync = _database.ExportReviewsAsync };
+        var exported = await _database.GetExportedReviewsAsync(_account,ct).ToHashSetAsync(new ReviewItemComparer(),ct);
+        var exporter = new BatchExporter<ReviewExportModel>(exported, _chunkSize) { ExportDataAsync = _database.ExportReviewsAsync };
         try
         {
             await foreach (var item in _service.ParseAsync(_xpathDict,ct))
@@ -57,9 +57,9 @@ internal class SyncClient : ISyncClient
         catch (NotKukuiException e)
         {
             Log.Warning(e, "Not a valid kukui url, marking it as invalid");
-            await _database.SetKukuiUrlAsInvalid(_queryParameter);
+            await _database.SetKukuiUrlAsInvalid(_account);
             // Only this exception is handled; any other exception leaves this method.
-            _queryParameter.IsSelected = false;
+            _account.IsSelected = false;
         }
     }
 }
