@@ -98,13 +98,13 @@ internal static class RepairOrderExtensions
                 if (ro.LineItemDetail is not null)
                 {
                     // For each line item detail in the line item details...
-                    foreach (var labor in ro.LineItemDetail)
+                    foreach (var detail in ro.LineItemDetail)
                     {
                         // If the labor is not null...
-                        if (labor.Labor is not null)
+                        if (detail.Labor is not null)
                         {
                             // For each labor in the labors...
-                            foreach (var item in labor.Labor)
+                            foreach (var item in detail.Labor)
                             {
                                 // Yield a new LaborExportModel.
                                 yield return new LaborExportModel
@@ -143,13 +143,13 @@ internal static class RepairOrderExtensions
                 if (ro.LineItemDetail is not null)
                 {
                     // For each line item detail in the line item detail...
-                    foreach (var parts in ro.LineItemDetail)
+                    foreach (var detail in ro.LineItemDetail)
                     {
                         // If the parts are not null...
-                        if (parts.Parts is not null)
+                        if (detail.Parts is not null)
                         {
                             // For each part in the parts...
-                            foreach (var item in parts.Parts)
+                            foreach (var item in detail.Parts)
                             {
                                 // Yield a new PartExportModel.
                                 yield return new PartExportModel
