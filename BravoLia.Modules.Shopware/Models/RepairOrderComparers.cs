@@ -24,7 +24,7 @@ namespace BravoLia.Modules.Shopware.Models
         {
             // Equal only when the Ids match and both Updated_At values parse and differ, so an
             // unparsable timestamp always makes the pair unequal.
-            return string.Equals(x.Id, y.Id) && DateTime.TryParse(x.Updated_At, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out DateTime y_new) && DateTime.TryParse(y.Updated_At, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out DateTime y_old) && !y_new.Equals(y_old);
+            return string.Equals(x.Id, y.Id) && DateTime.TryParse(x.Updated_At, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out DateTime xUpdatedAt) && DateTime.TryParse(y.Updated_At, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out DateTime yUpdatedAt) && !xUpdatedAt.Equals(yUpdatedAt);
         }
 
         public int GetHashCode(RepairOrderExportModel item)
