@@ -38,7 +38,7 @@ namespace BravoLia.Modules.VastOnline.Clients
             // The aliases URL→BaseURL and Other2→Name exist because Dapper maps columns to
             // CredentialsModel properties by name. Renaming either side breaks the mapping
             // silently.
-            IEnumerable<CredentialsModel> dl = await connection.QueryAsync<CredentialsModel>(
+            IEnumerable<CredentialsModel> rows = await connection.QueryAsync<CredentialsModel>(
                 """
                 SELECT BigID, Username, Password, URL as BaseURL, Other2 as Name FROM OnlineSmsCredentials WHERE ApplicationName='VastOnline'
                 """);
@@ -47,9 +47,9 @@ namespace BravoLia.Modules.VastOnline.Clients
             ct.ThrowIfCancellationRequested();
             // The results are put into one list so SelectSavedCredentials and the caller work on
             // the same instances.
-            var x = dl.ToList();
-            SelectSavedCredentials(x);
-            return x;
+            var credentials = rows.ToList();
+            SelectSavedCredentials(credentials);
+            return credentials;
         }
 
         /// <summary>
