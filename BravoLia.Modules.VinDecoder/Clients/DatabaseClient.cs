@@ -69,9 +69,9 @@ namespace BravoLia.Modules.VinDecoder.Clients
                 await File.AppendAllLinesAsync(filePath, items.Select(x => JsonConvert.SerializeObject(x)), ct);
             }
 
-            foreach (var lines in await File.ReadAllLinesAsync(filePath, ct))
+            foreach (var line in await File.ReadAllLinesAsync(filePath, ct))
             {
-                yield return JsonConvert.DeserializeObject<VinModel>(lines);
+                yield return JsonConvert.DeserializeObject<VinModel>(line);
             }
         }
 
