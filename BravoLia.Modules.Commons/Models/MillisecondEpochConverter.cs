@@ -9,7 +9,7 @@ namespace BravoLia.Modules.Commons.Models
     /// </summary>
     public class MillisecondEpochConverter : DateTimeConverterBase
     {
-        private static readonly DateTime _epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        private static readonly DateTime _epoch = DateTime.UnixEpoch;
 
         public override void WriteJson(JsonWriter writer, object? value, JsonSerializer serializer)
         {

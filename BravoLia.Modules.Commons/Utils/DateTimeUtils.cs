@@ -9,7 +9,7 @@ public static class DateTimeUtils
     /// Kind is Utc, but subtraction ignores Kind, so a local DateTime passed in is treated as if it
     /// were UTC.
     /// </summary>
-    private static readonly DateTime _epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+    private static readonly DateTime _epoch = DateTime.UnixEpoch;
 
     public static double? ToMillisTimestamp(DateTime? value)
     {
